@@ -1,0 +1,40 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Object2d;
+using Object3d;
+
+namespace Hydraulic_Empire
+{
+    class AliveGrass : Doodad
+    {
+        public AliveGrass(Vector3 POS, Vector3 ROT, Vector3 SCALE) : base(Globals.content.Load<Model>("assets\\LevelAssets\\Plants\\AliveGrass"), POS, new Vector3(6, 6, 3)*SCALE, ROT, SCALE)
+        {
+            String size = "";
+            String folder = "PlantMain";
+            String folderDir = "";
+
+            if (Globals.graphicQuality == 1)
+            {
+                size = "512\\";
+            }
+            else if (Globals.graphicQuality == 0)
+            {
+                size = "256\\";
+            }
+
+            BasicEffect effect;
+            effect = (BasicEffect)myModel.Meshes[0].Effects[0];
+            effect.Texture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + folderDir + size + folder + "_diffuse");
+            AddAddonTex(effect.Texture, "base");
+            this.normalTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + folderDir + size + folder + "_normal");
+            this.specularTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + folderDir + size + folder + "_specular");
+            hasAlpha = true;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using System;
+
+namespace Hydraulic_Empire
+{
+    class BuildingBaseA : Doodad
+    {
+        public BuildingBaseA(Vector3 POS, Vector3 ROT, Vector3 SCALE) :
+            base(Object2d.Globals.content.Load<Model>("assets\\Buildings\\BuildingBaseA"), POS, new Vector3(10, 10, 10) * SCALE, ROT, SCALE)
+        {
+            String graphicSuffix = "";
+            String texString1 = "Trim03";
+            String texString2 = "Trim03\\";
+
+            if (Object2d.Globals.graphicQuality == 1.0f)
+            {
+                graphicSuffix = "512\\";
+            }
+            else if (Object2d.Globals.graphicQuality == 0.0f)
+            {
+                graphicSuffix = "256\\";
+            }
+            BasicEffect current = (BasicEffect)myModel.Meshes[0].Effects[0];
+            current.Texture = Object2d.Globals.content.Load<Texture2D>("sourceimages\\Trims\\" + texString2 + graphicSuffix + texString1 + "Diffuse");
+
+            AddAddonTex(current.Texture, "base");
+
+            this.normalTexture = Object2d.Globals.content.Load<Texture2D>("sourceimages\\Trims\\" + texString2 + graphicSuffix + texString1 + "Normal");
+            this.specularTexture = Object2d.Globals.content.Load<Texture2D>("sourceimages\\Trims\\" + texString2 + graphicSuffix + texString1 + "Spec");
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Object2d;
+
+namespace Hydraulic_Empire
+{
+    class CracksTileCenter : Doodad
+    {
+        public CracksTileCenter(Vector3 POS, Vector3 ROT, Vector3 SCALE)
+            :
+            base(Globals.content.Load<Model>(@"assets\LevelAssets\Damages\CracksTileCenter"), POS, new Vector3(8.0f, 8.0f, 3.0f) * SCALE, ROT, SCALE)
+        {
+            string QUAL = "";
+            string NAME = "TilingCracks";
+            string FLDRNAME = @"Damages\";
+
+            if (Globals.graphicQuality == 1)
+            {
+                QUAL = @"512\";
+            }
+            else if (Globals.graphicQuality == 0)
+            {
+                QUAL = @"256\";
+            }
+            BasicEffect eff = (BasicEffect)myModel.Meshes[0].Effects[0];
+            eff.Texture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + FLDRNAME + QUAL + NAME + "_Diffuse");
+            this.AddAddonTex(eff.Texture, "base");
+
+            normalTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + FLDRNAME + QUAL + NAME + "_Normal");
+            specularTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + FLDRNAME + QUAL + NAME + "_Specular");
+            hasAlpha = true;
+        }
+    }
+}

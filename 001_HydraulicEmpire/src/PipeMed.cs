@@ -1,0 +1,31 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Object2d;
+using Microsoft.Xna.Framework.Audio;
+namespace Hydraulic_Empire
+{
+    class PipeMed : Doodad
+    {
+        public PipeMed(Vector3 POS, Vector3 ROT, Vector3 SCALE) : base(Globals.content.Load<Model>("assets\\LevelAssets\\Pipes\\PipeMed"), POS, new Vector3(16, 16, 13) * SCALE, ROT, SCALE)
+        {
+            string size = "";
+            string type = "Trim01";
+            string parts = "Trim01\\";
+
+            if (Globals.graphicQuality == 1)
+                size = "512\\";
+
+            else if (Globals.graphicQuality == 0)
+                size = "256\\";
+
+            BasicEffect theta = (BasicEffect)myModel.Meshes[0].Effects[0];
+            theta.Texture = Globals.content.Load<Texture2D>("sourceimages\\Trims\\" + parts + size + type + "_diffuse");
+            AddAddonTex(theta.Texture, "base"); 
+            normalTexture = Globals.content.Load<Texture2D>("sourceimages\\Trims\\" + parts + size + type + "_normal");
+            specularTexture = Globals.content.Load<Texture2D>("sourceimages\\Trims\\" + parts + size + type + "_specular");
+
+        }
+    }
+}

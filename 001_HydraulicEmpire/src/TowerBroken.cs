@@ -1,0 +1,38 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Object2d;
+
+namespace Hydraulic_Empire
+{
+    class TowerBroken : Doodad
+    {
+        public TowerBroken(Vector3 POS, Vector3 ROT, Vector3 SCALE)
+            :
+            base(Globals.content.Load<Model>(@"assets\Buildings\TowerBroken"), POS, new Vector3(15, 15, 15), ROT, SCALE)
+        {
+            string QUAL = "";
+            string NAME = "StoneBricks";
+            string FLDRNAME = "";
+
+            if (Globals.graphicQuality == 1)
+            {
+                QUAL = @"512\";
+            }
+            else if (Globals.graphicQuality == 0)
+            {
+                QUAL = @"256\";
+            }
+            BasicEffect eff = (BasicEffect)myModel.Meshes[0].Effects[0];
+            eff.Texture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + FLDRNAME + QUAL + NAME + "_diffuse");
+            this.AddAddonTex(eff.Texture, "base");
+
+            normalTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + FLDRNAME + QUAL + NAME + "_normal");
+            specularTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\" + FLDRNAME + QUAL + NAME + "_specular");
+        }
+    }
+}
