@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Object2d;
 using Microsoft.Xna.Framework.Graphics;
 using Object3d;
 

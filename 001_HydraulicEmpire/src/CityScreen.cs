@@ -140,7 +140,7 @@ namespace Hydraulic_Empire
                 talentTreeBtn.Update(Vector2.Zero);
 
                 //UPDATING THE GRID BASED ON CLICK
-                grid.Update();
+                grid.Update(null);
 
                 Vector2? mousePos = grid.GetMousePos();
 
@@ -358,7 +358,7 @@ namespace Hydraulic_Empire
                 talentTreeBtn.Draw(Vector2.Zero);
                 towerSelectMenu.Draw();
                 scene.Draw();
-                grid.Draw();
+                grid.Draw(scene.shadowMap);
 
                 for (int i = 0; i < improvements.Count; i++)
                 {

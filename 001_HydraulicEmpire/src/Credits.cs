@@ -4,8 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Object2d;
 using Object3d;
-using Object3dAnim;
-using Object3dCol;
 
 using Microsoft.Xna.Framework.Input;
 

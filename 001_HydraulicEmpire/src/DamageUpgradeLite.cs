@@ -3,7 +3,6 @@
  * same amount off when removed.
  */
 using Object2d;
-using XMLPackage;
 
 namespace Hydraulic_Empire
 {

@@ -3,10 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Object2d;
 using Object3d;
-using Object3dAnim;
-using Object3dCol;
-using Object3dAnim.Advanced;
-using Object3dCol.Advanced;
 
 namespace Hydraulic_Empire
 {

@@ -5,7 +5,6 @@ using System.Text;
 using Object2d;
 using Microsoft.Xna.Framework;
 using System.Xml.Linq;
-using Microsoft.Xna.Framework.GamerServices;
 using System.IO;
 namespace Hydraulic_Empire
 {

@@ -20,6 +20,29 @@ namespace Hydraulic_Empire
         protected Thread loadThread;
         List<XElement> storySlides;
 
+        public GamePlay()
+        {
+            Resize();
+        }
+
+        /// <summary>
+        /// Builds the world map, the loading screen and the story slides for the current screen
+        /// size; a new save (runIntro) opens on the story, any other on the world map.
+        /// </summary>
+        public void Resize()
+        {
+            Globals.loadScreen = new GameLoadScreen(100);
+            world = new WorldMap(1, LoadLevel);
+            introSlideshow = new SlideShow(ReturnFromSlideshow);
+            LoadStory(XDocument.Load("XML/Story.xml"));
+            for (int i = 0; i < storySlides.Count; i++)
+            {
+                introSlideshow.slides.Add(new IntroSlide(Globals.content.Load<Texture2D>(storySlides[i].Element("image").Value), new Vector2(Globals.screenWidth / 2, Globals.screenHeight / 2),
+                    new Vector2(Globals.screenWidth, Globals.screenHeight), new Vector2(1920, 1080), introSlideshow.NextSlide, storySlides[i].Element("text").Value));
+            }
+            playState = GameGlobals.save.runIntro == 1 ? 0 : 1;
+        }
+
         public void Update()
         {
             if (playState == 0)
@@ -79,6 +102,7 @@ namespace Hydraulic_Empire
         public void ReturnFromSlideshow(object INFO)
         {
             playState = 2;
+            GameGlobals.save.runIntro = 0;
             List<string> strings = new List<string>();
             strings.Add("1");
             LevelStartInfo temp = new LevelStartInfo(1, 1, strings);

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Object2d;
 using Object3d;
-using Object3d.PanZoomCamera;
 using Microsoft.Xna.Framework.Input;
 
 namespace Hydraulic_Empire

@@ -360,7 +360,7 @@ namespace Hydraulic_Empire
             return resultNodes;
         }
 
-        public List<Vector3> GetPath(Vector2 START, Vector2 END, int MAXDIST, List<Vector2> EXCLUDES)
+        public List<Vector3> GetPath(Vector2 START, Vector2 END, int MAXDIST, List<Vector2> EXCLUDES = null)
         {
             List<AStarNode> viewableNodes = new List<AStarNode>(); // used for A* algorithm, nodes ready to be Targeted
             List<AStarNode> usedNodes = new List<AStarNode>(); // used for A* algorithm, nodes already being Targeted

@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
 
-using Microsoft.Xna.Framework.GamerServices;
 namespace Hydraulic_Empire
 {
     class IncomingMobBar

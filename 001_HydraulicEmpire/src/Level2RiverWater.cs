@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Object2d;
-using System.Windows.Forms;
 
 namespace Hydraulic_Empire
 {

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Object2d;
 using Object3d;
-using GarteTor;
 using Steamworks;
 
 namespace Hydraulic_Empire

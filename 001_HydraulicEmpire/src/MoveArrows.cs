@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Object2d;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Object2d;
-using Object2d.Input;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

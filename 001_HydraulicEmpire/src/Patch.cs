@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Object2d;
-using System.Windows.Forms;
 using steam = Steamworks;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;

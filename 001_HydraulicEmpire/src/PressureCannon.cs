@@ -10,6 +10,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Object2d;
+using Object3d;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
+using Object2d;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Hydraulic_Empire

@@ -3,9 +3,6 @@ using Object2d;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Object3d;
-using Object3dAnim;
-using Object3dAnim.Advanced;
-using Object3dCol;
 namespace Hydraulic_Empire
 {
     public class StartingScrapImprovement : Improvement

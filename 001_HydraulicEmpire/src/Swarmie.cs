@@ -10,12 +10,9 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
 
-using Microsoft.Xna.Framework.GamerServices;
 
-using Microsoft.Xna.Framework.Storage;
 using System.Xml.Serialization;
 using System.Xml.Linq;
-using Object3d.Animation;
 
 namespace Hydraulic_Empire
 {

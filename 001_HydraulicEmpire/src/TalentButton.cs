@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -22,7 +21,7 @@ namespace Hydraulic_Empire
         private PassObject ValUpdated;
         private bool locked;
 
-        public TalentButton(Texture2D model, Vector2 p, Vector2 d, Vector2 f, PassObject RETURNOBJECT, SpriteFont FONT, string TEXT, Color TEXTCOLOR, object OBJECTHOLDER, int POINTSSTORED)
+        public TalentButton(Texture2D model, Vector2 p, Vector2 d, Vector2 f, PassObject RETURNOBJECT, SpriteFont FONT, string TEXT, Color TEXTCOLOR, object OBJECTHOLDER, int POINTSSTORED = 0)
             :
             base(model, p, d, f, RETURNOBJECT, FONT, TEXT, TEXTCOLOR, OBJECTHOLDER)
         {

@@ -551,7 +551,7 @@ namespace Object2d
 
         #region Constructors
 
-        public ObjectTextButton(Texture2D model, Vector2 p, Vector2 d, Vector2 f, PassObject action, SpriteFont FONT, String TEXT, Color TEXTCOLOR, Object OBJECTHOLDER)
+        public ObjectTextButton(Texture2D model, Vector2 p, Vector2 d, Vector2 f, PassObject action, SpriteFont FONT, String TEXT, Color TEXTCOLOR, Object OBJECTHOLDER = null)
             : base(model, p, d, f, FONT, TEXT, TEXTCOLOR)
         {
             buttonClick = action;
@@ -585,7 +585,7 @@ namespace Object2d
 
         #region Constructors
 
-        public PurchaseButton(Texture2D model, Vector2 p, Vector2 d, Vector2 f, PassObject RETURNOBJECT, SpriteFont FONT, String TEXT, Color TEXTCOLOR, Object OBJECTHOLDER, float PRICE, PassObject RETURNCOST)
+        public PurchaseButton(Texture2D model, Vector2 p, Vector2 d, Vector2 f, PassObject RETURNOBJECT, SpriteFont FONT, String TEXT, Color TEXTCOLOR, Object OBJECTHOLDER = null, float PRICE = 0, PassObject RETURNCOST = null)
             : base(model, p, d, f, RETURNOBJECT, FONT, TEXT, TEXTCOLOR, OBJECTHOLDER)
         {
             price = PRICE;
