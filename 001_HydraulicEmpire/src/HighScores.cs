@@ -17,7 +17,7 @@ namespace Hydraulic_Empire
         List<Score> scores = new List<Score>();
         bool loadFlag;
         bool finishedLoading;
-        bool finishedReloading;
+        volatile bool finishedReloading;
         Vector2 offset;
  
         int LoadRange;

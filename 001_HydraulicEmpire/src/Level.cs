@@ -1487,7 +1487,7 @@ namespace Hydraulic_Empire
 
             #region LoadTutorials
             var levelTutorialsXML = (from t in Lev.Descendants("tutorial") select t).ToList();
-            XDocument tutorialFile = GameGlobals.save.GetFile("XML\\Tutorials.xml");
+            XDocument tutorialFile = GameGlobals.save.GetFile("XML/Tutorials.xml");
 
             for (int i = 0; i < levelTutorialsXML.Count; i++)
             {

@@ -103,6 +103,8 @@ namespace Hydraulic_Empire
             IsFixedTimeStep = true;
             
             graphics.PreferMultiSampling = true;
+            // MonoGame's GL window asks for 32 samples before the device exists; take 4, which GL drivers offer.
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = Math.Min(4, e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount);
 
             SetFullScreen();
         }

@@ -75,7 +75,7 @@ namespace Hydraulic_Empire
         {
             try
             {
-                Process.Start("http://store.steampowered.com/app/STEAM_APP_ID/");
+                Process.Start(new ProcessStartInfo("http://store.steampowered.com/app/STEAM_APP_ID/") { UseShellExecute = true });
             }
             catch
             {
@@ -95,11 +95,23 @@ namespace Hydraulic_Empire
         }
         public void OpenFacebook(object INFO)
         {
-            Process.Start("https://www.facebook.com/examplegamestudio");
+            try
+            {
+                Process.Start(new ProcessStartInfo("https://www.facebook.com/examplegamestudio") { UseShellExecute = true });
+            }
+            catch
+            {
+            }
         }
         public void OpenTwitter(object INFO)
         {
-            Process.Start("https://twitter.com/ExampleGameStudio");
+            try
+            {
+                Process.Start(new ProcessStartInfo("https://twitter.com/ExampleGameStudio") { UseShellExecute = true });
+            }
+            catch
+            {
+            }
         }
         public void PlayClick()
         {

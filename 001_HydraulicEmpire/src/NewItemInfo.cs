@@ -62,7 +62,7 @@ namespace Hydraulic_Empire
 
         public virtual void LoadInfo()
         {
-            XDocument temp = GameGlobals.save.GetFile("XML\\Mobs.xml");
+            XDocument temp = GameGlobals.save.GetFile("XML/Mobs.xml");
 
             List<XElement> moblist = (from t in temp.Descendants("Mob")
                                       where t.Attribute("id").Value == Convert.ToString(indicatorValue)

@@ -44,7 +44,7 @@ namespace Hydraulic_Empire
 
         public override void LoadInfo()
         {
-            XDocument towerDoc = GameGlobals.save.GetFile("XML\\Towers.xml");
+            XDocument towerDoc = GameGlobals.save.GetFile("XML/Towers.xml");
             List<XElement> xmlTower = towerDoc.Descendants("Tower").Where(t => t.Attribute("id").Value == Convert.ToString(indicatorValue)).ToList();
 
             if (xmlTower.Count > 0)

@@ -36,7 +36,7 @@ namespace Hydraulic_Empire
         /// ID, UserResponse clears it once the server answers, and ValidateUserID spins until it is
         /// false.
         /// </summary>
-        public bool loadingID = true;
+        public volatile bool loadingID = true;
         /// <summary>
         /// Filled by LoadImprovements and written back as Improvement elements by SaveState.
         /// </summary>
@@ -90,12 +90,12 @@ namespace Hydraulic_Empire
         /// </summary>
         public Boolean CheckIfFileExists()
         {
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire");
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire\\XML");
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire/XML");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames");
 
             bool test;
-            test = System.IO.File.Exists(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId) + ".xml") || System.IO.File.Exists(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId));
+            test = System.IO.File.Exists(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId) + ".xml") || System.IO.File.Exists(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId));
             return test;
         }
         /// <summary>
@@ -129,7 +129,7 @@ namespace Hydraulic_Empire
         }
         public void DeleteFile(int SAVEID)
         {
-            System.IO.File.Delete(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId));
+            System.IO.File.Delete(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId));
         }
         /// <summary>
         /// SaveLevelProgress passes a relative path into the level definitions here.
@@ -145,8 +145,8 @@ namespace Hydraulic_Empire
             try
             {
                 XDocument xml;
-                xml = XDocument.Load(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId) + ".xml");
-                System.IO.File.Delete(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId) + ".xml");
+                xml = XDocument.Load(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId) + ".xml");
+                System.IO.File.Delete(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId) + ".xml");
                 HandleSaveFormates(xml);
                 return xml;
             }
@@ -155,7 +155,7 @@ namespace Hydraulic_Empire
                 // Reached whenever the plain file is absent or fails to load: the encoded file is
                 // read, each eight-digit group is turned back into a character, and the text is
                 // parsed from an ASCII stream.
-                string ss = System.IO.File.ReadAllText(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId));
+                string ss = System.IO.File.ReadAllText(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId));
                 String str = BinaryToString(ss);
                 return XDocument.Load(new System.IO.MemoryStream(Encoding.ASCII.GetBytes(str)));
             }
@@ -494,7 +494,7 @@ namespace Hydraulic_Empire
 
             // Both newTower and tutorial entries from this level file are processed even on a
             // loss.
-            XDocument level = GetFile("XML\\Levels\\" + Convert.ToString(LevelId) + ".xml");
+            XDocument level = GetFile("XML/Levels/" + Convert.ToString(LevelId) + ".xml");
             //if a new tower was added in the level add it to the save
             List<XElement> newTowerXML = (from t in level.Descendants("Level").Descendants("newTower")
                                           select t).ToList();
@@ -541,7 +541,7 @@ namespace Hydraulic_Empire
         public void HandleSaveFormates(XDocument xml)
         {
             Byte[] bytes = Encoding.ASCII.GetBytes(StringToBinary(xml.ToString()));
-            System.IO.File.WriteAllBytes(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId), bytes);
+            System.IO.File.WriteAllBytes(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId), bytes);
         }
         /// <summary>
         /// Same as the other overload, but writes to the file named by SAVEID.
@@ -549,7 +549,7 @@ namespace Hydraulic_Empire
         public void HandleSaveFormates(XDocument xml, int SAVEID)
         {
             Byte[] bytes = Encoding.ASCII.GetBytes(StringToBinary(xml.ToString()));
-            System.IO.File.WriteAllBytes(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(SAVEID), bytes);
+            System.IO.File.WriteAllBytes(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(SAVEID), bytes);
         }
         /// <summary>
         /// Each character becomes its code in base 2, padded to eight digits, e.g. 'A' (65) gives

@@ -63,7 +63,7 @@ namespace Hydraulic_Empire
         /// </returns>
         public bool CheckLoadFileExists()
         {
-            bool loadFileExists = File.Exists(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\settings.xml");
+            bool loadFileExists = File.Exists(Globals.appDataFilePath + "/Hydraulic Empire/XML/settings.xml");
             return loadFileExists;
         }
 
@@ -79,8 +79,8 @@ namespace Hydraulic_Empire
         public XDocument CreateNewSettingsFile(XDocument settings)
         {
             // Create the folders we need if they are not present.
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire");
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire\\XML");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire/XML");
 
             // Create the xml file from scratch if settings.xml isn't present.
             settings = new XDocument(
@@ -95,7 +95,7 @@ namespace Hydraulic_Empire
                                 new XElement("fullscreen", 0)));
 
             // Save our new xml document.
-            settings.Save(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\settings.xml");
+            settings.Save(Globals.appDataFilePath + "/Hydraulic Empire/XML/settings.xml");
 
             return settings;
         }
@@ -133,7 +133,7 @@ namespace Hydraulic_Empire
         /// </param>
         public void LoadSettingsVariables(XDocument xDoc)
         {
-            xDoc = XDocument.Load(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\settings.xml");
+            xDoc = XDocument.Load(Globals.appDataFilePath + "/Hydraulic Empire/XML/settings.xml");
 
             var data = from x in xDoc.Descendants("Root") select x;
 
@@ -186,8 +186,8 @@ namespace Hydraulic_Empire
         public void saveSettings(int MUSIC, int EFFECTS, int SCROLL, int GRAPHICS, int SHADOWS, int FULLSCREEN)
         {
             // Create folders if they do not exist.
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire");
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire\\XML");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire/XML");
 
             // Create new xml document.
             XDocument settingsData = new XDocument(
@@ -203,7 +203,7 @@ namespace Hydraulic_Empire
                                                     new XElement("shadows", SHADOWS),
                                                     new XElement("fullscreen", FULLSCREEN)));
 
-            settingsData.Save(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\settings.xml");
+            settingsData.Save(Globals.appDataFilePath + "/Hydraulic Empire/XML/settings.xml");
         }
     }
 }

@@ -139,7 +139,7 @@ namespace Hydraulic_Empire
                 if (LIVES >= 7) { stars++; }
                 if (LIVES >= 10) { stars++; }
                 // Extra star for beating the level's score
-                XDocument save = GameGlobals.save.GetFile("XML\\WorldMapNodes.xml");
+                XDocument save = GameGlobals.save.GetFile("XML/WorldMapNodes.xml");
                 var saved = save.Descendants("Level").Where(t => t.Attribute("id").Value == Convert.ToString(levelId)).ToList();
                 if (saved.Count > 0)
                 {

@@ -340,15 +340,15 @@ namespace Hydraulic_Empire
 
             Globals3d.lightPos = new Vector3(-15f, -30f, 35f) * 3;
 
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire");
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire\\XML");
-            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire/XML");
+            Globals.mcIo.CreateFolder(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames");
 
             XDocument worldDoc = XDocument.Load("XML/WorldMapNodes.xml");
 
             XDocument mySave;
 
-            bool fileExsists = System.IO.File.Exists(Globals.appDataFilePath + "\\Hydraulic Empire\\XML\\SavedGames\\" + Convert.ToString(gameId) + ".xml");
+            bool fileExsists = System.IO.File.Exists(Globals.appDataFilePath + "/Hydraulic Empire/XML/SavedGames/" + Convert.ToString(gameId) + ".xml");
 
             mySave = GameGlobals.save.saveFile;
             List<XElement> nodes = worldDoc.Descendants("Level").OrderBy(t => Convert.ToInt32(t.Attribute("id").Value, Globals.culture)).ToList();
@@ -406,7 +406,7 @@ namespace Hydraulic_Empire
         {
             List<XElement> levelTutorialsXML = worldXML.Descendants("tutorial").Select(t => t).ToList();
 
-            XDocument tutXML = GameGlobals.save.GetFile("XML\\Tutorials.xml");
+            XDocument tutXML = GameGlobals.save.GetFile("XML/Tutorials.xml");
             List<XElement> tut;
             Type tutType = null;
 

@@ -45,11 +45,14 @@ namespace Object2d
             }
         }
 
-        public Rectangle SourceRect(Texture2D MODEL)
+        /// <summary>
+        /// The current frame's rectangle in a sheet texture WIDTH x HEIGHT pixels large.
+        /// </summary>
+        public Rectangle SourceRect(int WIDTH, int HEIGHT)
         {
             int columns = Math.Max(1, (int)sheetDims.X), rows = Math.Max(1, (int)sheetDims.Y);
             int index = ((int)startFrame.Y * columns + (int)startFrame.X + currentFrame) % (columns * rows);
-            int w = MODEL.Width / columns, h = MODEL.Height / rows;
+            int w = WIDTH / columns, h = HEIGHT / rows;
             return new Rectangle((index % columns) * w, (index / columns) * h, w, h);
         }
 
@@ -60,14 +63,14 @@ namespace Object2d
 
         public void Draw(Texture2D MODEL, Vector2 DIMS, Vector2 FRAMESIZE, Vector2 SCREENSHIFT, Vector2 POS, float ROT, Color COLOR, SpriteEffects SPRITEEFFECT)
         {
-            Rectangle source = SourceRect(MODEL);
+            Rectangle source = SourceRect(MODEL.Width, MODEL.Height);
             Draw(MODEL, DIMS, FRAMESIZE, SCREENSHIFT, POS, ROT, COLOR, SPRITEEFFECT, new Vector2(source.Width / 2, source.Height / 2));
         }
 
         public void Draw(Texture2D MODEL, Vector2 DIMS, Vector2 FRAMESIZE, Vector2 SCREENSHIFT, Vector2 POS, float ROT, Color COLOR, SpriteEffects SPRITEEFFECT, Vector2 ORIGIN)
         {
             Globals.spriteBatch.Draw(MODEL, new Rectangle((int)(POS.X + SCREENSHIFT.X), (int)(POS.Y + SCREENSHIFT.Y), (int)DIMS.X, (int)DIMS.Y),
-                                SourceRect(MODEL), COLOR, ROT, ORIGIN, SPRITEEFFECT, 0f);
+                                SourceRect(MODEL.Width, MODEL.Height), COLOR, ROT, ORIGIN, SPRITEEFFECT, 0f);
         }
     }
 }

@@ -1,0 +1,21 @@
+// Placeholder for Shaders/Doodads/PlainColor (the real shader is missing): parameters only, built by the Placeholder Effect processor.
+float4x4 World;
+float4x4 View;
+float4x4 Projection;
+float4 AmbientColor;
+float AmbientIntensity;
+float4 DiffuseColor;
+float DiffuseIntensity;
+float4 SpecularColor;
+float3 EyePosition;
+float alpha = 1;
+float2 UvChange;
+float2 WaveSize;
+float2 WaveChange;
+float3 LightDirection;
+texture2D ColorMap;
+float shadowLevel;
+float4 FilterColor = 1, 1, 1, 1;
+texture2D NormalMap;
+texture2D SpecularMap;
+float4 modelPos;
