@@ -122,6 +122,7 @@ namespace Hydraulic_Empire
         {
             Globals.content = Content;
             Globals.spriteBatch = new SpriteBatch(GraphicsDevice);
+            WindowClientSizeChanged(Window, EventArgs.Empty); // MonoGame raises no ClientSizeChanged for the first window
 
            
             //Initialize global variables

@@ -19,3 +19,6 @@ float4 FilterColor = 1, 1, 1, 1;
 texture2D NormalMap;
 texture2D SpecularMap;
 float4 modelPos;
+float4x4 xLightsWorldViewProjection;
+float ShadowMapUniform;
+texture2D ShadowMap;
