@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 dotnet tool restore >/dev/null
 dotnet build -c Release HydraulicEmpire.sln -nologo -v q
 pids=()
-trap 'kill ${pids[@]+"${pids[@]}"} 2>/dev/null || true' EXIT
+trap 'kill ${pids[@]+"${pids[@]}"} 2>/dev/null || true' EXIT INT TERM
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :77 -screen 0 1920x1080x24 >/dev/null 2>&1 & pids+=($!)
   export DISPLAY=:77

@@ -58,6 +58,7 @@ namespace Hydraulic_Empire
             radioButtons.AddRadio(Globals.content.Load<Texture2D>("2d/Buttons/UI/NoButton"), new Vector2(0 * GameGlobals.scaleX, 50 * GameGlobals.scaleY), new Vector2(100 * GameGlobals.scaleX, 100 * GameGlobals.scaleY), new Vector2(256, 256), Color.White, Color.Blue, "0");
             radioButtons.AddRadio(Globals.content.Load<Texture2D>("2d/Buttons/UI/YesButton"), new Vector2(125 * GameGlobals.scaleX, 50 * GameGlobals.scaleY), new Vector2(100 * GameGlobals.scaleX, 100 * GameGlobals.scaleY), new Vector2(256, 256), Color.White, Color.Blue, "1");
             radioButtons.SelectRadio(GameGlobals.settings.fullScreen);
+            fullScreenValue = GameGlobals.settings.fullScreen;
         }
 
         public void Update()
