@@ -272,8 +272,14 @@ namespace Hydraulic_Empire
             upgradeSelectMenu.Draw();
             if (selected != null)
             {
-                towerInfoMenu.Draw();
-                upgradeInfoMenu.Draw();
+                if (selected.improvement.type == "2")
+                {
+                    towerInfoMenu.Draw();
+                }
+                else
+                {
+                    upgradeInfoMenu.Draw();
+                }
             }
         }
     }
