@@ -34,7 +34,7 @@ namespace Hydraulic_Empire
 
         public void Resize()
         {
-            fullBackground = new Animated2d(Globals.content.Load<Texture2D>(@"2d/Backgrounds/MainMenuBkgOptions"), new Vector2(Globals.screenWidth / 2, Globals.screenHeight / 2), new Vector2(Globals.screenWidth * GameGlobals.scaleX, Globals.screenHeight * GameGlobals.scaleY), new Vector2(1920, 1080), Color.White);
+            fullBackground = new Animated2d(Globals.content.Load<Texture2D>(@"2d/Backgrounds/MainMenuBkgOptions"), new Vector2(Globals.screenWidth / 2, Globals.screenHeight / 2), new Vector2(Globals.screenWidth, Globals.screenHeight), new Vector2(1920, 1080), Color.White);
             bkg = new Animated2d(Globals.content.Load<Texture2D>(@"2d/Menus/OptionsMenu"), new Vector2(Globals.screenWidth / 2, Globals.screenHeight / 2), new Vector2(805 * GameGlobals.scaleX, 856 * GameGlobals.scaleY), new Vector2(805, 856), Color.White);
             graphicsFrame = new Animated2d(Globals.content.Load<Texture2D>(@"2d/Buttons/Menus/OptionsValueFrame"), new Vector2(1110 * GameGlobals.scaleX, 535 * GameGlobals.scaleY), new Vector2(181 * GameGlobals.scaleX, 57 * GameGlobals.scaleY), new Vector2(181, 57), Color.White);
             shadowFrame = new Animated2d(Globals.content.Load<Texture2D>(@"2d/Buttons/Menus/OptionsValueFrame"), new Vector2(1110 * GameGlobals.scaleX, 595 * GameGlobals.scaleY), new Vector2(181 * GameGlobals.scaleX, 57 * GameGlobals.scaleY), new Vector2(181, 57), Color.White);
