@@ -151,6 +151,11 @@ namespace Hydraulic_Empire
                 if (upgrade.id == improvements[i].parent)
                 {
                     Globals.msgList.Add(new Message("You must first sell the children of this node..."));
+                    // A machine's sell button has paid its 15 cores already: the refused sale takes them back.
+                    if (upgrade.improvement.type == "3")
+                    {
+                        SpendPoints(15);
+                    }
                     return;
                 }
             }
