@@ -72,7 +72,7 @@ namespace Hydraulic_Empire
             year = DateTime.Now.ToString("yyyy");
 
                  
-            Globals.appDataFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            Globals.appDataFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create);
             GameGlobals.settings = new Settings(new PassObject(GraphicsShift));
             GameGlobals.settings.loadSettings();
            

@@ -172,8 +172,6 @@ namespace Hydraulic_Empire
                 CreateSaveFile();
             }
             this.saveFile = GetSaveFile();
-            // May start an asynchronous user-ID request that later writes userId into saveFile.
-            LoadId();
             LoadTowers();
             LoadImprovements();
             LoadTutorials();
@@ -234,6 +232,9 @@ namespace Hydraulic_Empire
             this.loadTalents();
             heroTalents.CalculateSpentPoints();
             this.calculatePointsAvailable();
+            // May start an asynchronous user-ID request that writes userId into saveFile and the
+            // file: started after this method's own writes, which it would otherwise race.
+            LoadId();
             this.ValidateUserID();
         }
         /// <summary>
