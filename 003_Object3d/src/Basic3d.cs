@@ -3,7 +3,8 @@
  * about X, then Y, then Z), scaled by scale, with dims as the half extents of its bounding box. It
  * keeps the addon textures (named diffuse maps that can replace the model's own; the last active
  * one wins) and the normal and specular maps its shaders read. Setting Pos moves the bounding box
- * with it. Draw draws the model with its own effects.
+ * with it, and so does Update (units move by changing pos itself). Draw draws the model with its
+ * own effects.
  */
 using System;
 using System.Collections.Generic;
@@ -128,6 +129,7 @@ namespace Object3d
         public virtual void Update()
         {
             matRotation = Matrix.CreateRotationX(rot.X) * Matrix.CreateRotationY(rot.Y) * Matrix.CreateRotationZ(rot.Z);
+            SetBB();
         }
 
         public virtual void Draw()
