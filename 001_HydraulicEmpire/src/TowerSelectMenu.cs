@@ -91,6 +91,11 @@ namespace Hydraulic_Empire
                     buttons[i].Update(OFFSET, currentScrap);
                 }
             }
+            for (int i = 0; i < alwaysButtons.Count; i++)
+            {
+                alwaysButtons[i].Pos = center;
+                alwaysButtons[i].Update(OFFSET);
+            }
         }
 
         public void CloseMenu(object ITEM)
@@ -132,6 +137,10 @@ namespace Hydraulic_Empire
                 for (int i = 0; i < buttons.Count; i++)
                 {
                     buttons[i].Draw(OFFSET);
+                }
+                for (int i = 0; i < alwaysButtons.Count; i++)
+                {
+                    alwaysButtons[i].Draw(OFFSET);
                 }
             }
         }
