@@ -24,7 +24,6 @@ namespace Hydraulic_Empire
         protected bool alwaysDraw, hasAlpha, isGround, hasBeenDrawn;
         public bool animate, hasUpdated;
         protected float distFromCamera;
-        protected object ay;
 
         public Doodad(Model model, Vector3 p, Vector3 d, Vector3 r, Vector3 s)
             : base(model, p, d, r, s)

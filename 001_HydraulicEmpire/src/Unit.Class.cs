@@ -143,6 +143,14 @@ namespace Hydraulic_Empire
         /// Kept in step with unitTarget by Update and CheckTarget; clearing one clears the other.
         /// </summary>
         protected Animated3d target;
+        /// <summary>
+        /// The builder's name for target: Level sets Target when the player orders an attack.
+        /// </summary>
+        protected Animated3d ay
+        {
+            get { return target; }
+            set { target = value; }
+        }
 
         protected Unit unitTarget;
         protected List<ObjectTextButton> actionButtons = new List<ObjectTextButton>(); 
