@@ -210,6 +210,8 @@ namespace Hydraulic_Empire
         public void Return()
         {
             GameGlobals.settings.loadSettings();
+            Resize();
+            resolutionSelected = FindSelectedResolution();
             Globals.GameState = 0;
         }
 
