@@ -116,6 +116,7 @@ namespace Hydraulic_Empire
         public void ShowTalentTree(object INFO)
         {
             bool loss = (bool)INFO;
+            level.backgroundMusic.Stop();
             LoadWorld((int)1, loss);
             world.SetStateTalentTree();
         }

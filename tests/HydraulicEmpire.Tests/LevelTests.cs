@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Hydraulic_Empire;
+using Object2d;
+using Xunit;
+using static HydraulicEmpire.Tests.GameFixture;
+using Path = System.IO.Path;
+
+namespace HydraulicEmpire.Tests
+{
+    /// <summary>Jobs 38-53: a level as GamePlay builds it, played through its own Update.</summary>
+    [Collection("Game")]
+    public class LevelTests : ScreenTests
+    {
+        public LevelTests(GameFixture g) : base(g) { }
+
+        /// <summary>Level 1 as the world map's Go starts it, with its tutorials done.</summary>
+        Level Enter(int id = 1)
+        {
+            EnterWorld();
+            Level level = G.LoadLevel(id);
+            Get<List<Tutorial>>(level, "tutorials").Clear();
+            Set(level, "activeTutorial", null);
+            return level;
+        }
+
+        /// <summary>Steps frames until the level is won or lost and its end screen has saved.</summary>
+        WinScreen Ended(Level level)
+        {
+            G.Frames(() => Get<bool>(level, "win") || Get<bool>(level, "loss"), 600);
+            G.Frame();
+            return Get<WinScreen>(level, "winScreen");
+        }
+
+        bool Granted(string name)
+        {
+            string file = Path.Combine(G.GameDir, "steam_achievements.txt");
+            return File.Exists(file) && File.ReadAllLines(file).Contains(name);
+        }
+
+        bool Posted(string request)
+        {
+            lock (G.ServerLog)
+                return G.ServerLog.Any(l => l.Contains(request));
+        }
+
+        [Fact]
+        public void ClearingEveryWaveWinsSavesTheScoreAndCoresPostsItAndContinueReturnsToTheMap()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                Get<List<Wave>>(level, "waves").Clear();
+                WinScreen end = Ended(level);
+
+                Assert.True(Get<bool>(level, "win"));
+                // Ten lives: 50000 plus the scrap left, under the map's 50500: the 1-star base plus 3 for the lives.
+                int score = 5000 * 10 + (int)level.Scrap;
+                XElement saved = Stored();
+                XElement lvl = saved.Descendants("Lvl").Single(l => (string)l.Attribute("id") == "1");
+                Assert.Equal((score.ToString(), "4"), (lvl.Element("score").Value, lvl.Element("stars").Value));
+                Assert.Equal((100 + 9 + 1 + 4 * 1.5f).ToString(), saved.Element("researchPoints").Value);
+                Assert.True(Granted("BEAT_LEVEL_1"));
+                G.Wait(() => Posted("post-scores"));
+
+                end.ConfirmClick();
+                Assert.Equal(1, PlayState);
+                Assert.Equal(1, Get<int>(World, "mapState"));
+            });
+        }
+
+        [Fact]
+        public void LosingTheLastLifeShowsDefeatKeepsTheScoreAndReplayStartsTheLevelAgain()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                Set(level, "lives", 0);
+                WinScreen end = Ended(level);
+
+                Assert.Equal((true, false, false), (Get<bool>(level, "loss"), Get<bool>(level, "win"), end.win));
+                XElement lvl = Stored().Descendants("Lvl").Single(l => (string)l.Attribute("id") == "1");
+                Assert.Equal("900", lvl.Element("score").Value);
+
+                end.ReloadLevel();
+                G.Wait(() => !Globals.loadScreen.Loading, 120);
+                Level again = Get<Level>(Play, "level");
+                Assert.NotSame(level, again);
+                Assert.Equal((2, 1, 10), (PlayState, Get<int>(again, "id"), Get<int>(again, "lives")));
+            });
+        }
+
+        [Fact]
+        public void AWinThatLevelsTheKeeperUpOffersTheTalentTree()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                Set(level, "totalExp", 5000f);
+                Get<List<Wave>>(level, "waves").Clear();
+                WinScreen end = Ended(level);
+                Assert.True(end.levelUp);
+                Assert.True(GameGlobals.save.heroLevel > 1);
+
+                Get<PassObject>(end, "ShowTalentTree")(end.win);
+                Assert.Equal(1, PlayState);
+                Assert.Equal((2, 3), (Get<int>(World, "mapState"), Get<CityScreen>(World, "city").cityState));
+            });
+        }
+    }
+}
