@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Hydraulic_Empire;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Object2d;
 using Xunit;
 using static HydraulicEmpire.Tests.GameFixture;
@@ -16,11 +18,14 @@ namespace HydraulicEmpire.Tests
     {
         public LevelTests(GameFixture g) : base(g) { }
 
-        /// <summary>Level 1 as the world map's Go starts it, with its tutorials done.</summary>
-        Level Enter(int id = 1)
+        /// <summary>A level as the world map's Go starts it (level 1 with the Gatling gun), with its tutorials done.</summary>
+        Level Enter(int id = 1, int difficulty = 1, params string[] towers)
         {
             EnterWorld();
-            Level level = G.LoadLevel(id);
+            Play.LoadLevel(new LevelStartInfo(id, difficulty, towers.Length > 0 ? towers.ToList() : new List<string> { "1" }));
+            G.Wait(() => !Globals.loadScreen.Loading, 120);
+            G.Frame();
+            Level level = Get<Level>(Play, "level");
             Get<List<Tutorial>>(level, "tutorials").Clear();
             Set(level, "activeTutorial", null);
             return level;
@@ -44,6 +49,52 @@ namespace HydraulicEmpire.Tests
         {
             lock (G.ServerLog)
                 return G.ServerLog.Any(l => l.Contains(request));
+        }
+
+        [Fact]
+        public void ALevelStartsWithItsGridStartTowerChosenTowersAbilitiesWavesKeeperAndScrap()
+        {
+            OnSave(SaveRoot(more: Improvement(1, 1, 1, "1", "StartingScrapImprovement", 0)), () =>
+            {
+                Level level = Enter(5, 2, "3", "1");
+                XElement file = XDocument.Load("XML/Levels/5.xml").Descendants("Level").Single();
+                HexGrid grid = Get<HexGrid>(level, "grid");
+                Assert.Equal((grid.spawnPos.X, grid.spawnPos.Y), (grid.starts[0].currentPath[0].X, grid.starts[0].currentPath[0].Y));
+                GridObject start = Assert.Single(Get<List<GridObject>>(level, "towers"));
+                Assert.Same(start, grid.GetGridLocation(new Vector2(2, 5)).OccupiedBy);
+                Assert.IsType<GatlingGun>(start);
+                Assert.Equal(new[] { "PressureCannon", "GatlingGun" }, Get<List<TowerButton>>(level, "towerButtons").Select(b => Get<object>(b, "objectHolder")));
+                Assert.Equal(4, Get<List<PurchaseButton>>(level, "abilityButtons").Count);
+                Assert.Equal(file.Elements("Wave").Count(), Get<List<Wave>>(level, "waves").Count);
+                Assert.InRange(Vector3.Distance(new Vector3(6, -15.588f, 0), Get<Builder>(level, "builder").Pos), 0, 0.1f);
+                // 200 scrap and 2 % from the city's starting-scrap improvement.
+                Assert.Equal((204f, 10, 2), (level.Scrap, Get<int>(level, "lives"), Get<int>(level, "difficulty")));
+            });
+        }
+
+        [Fact]
+        public void EscapePausesBehindTheBackMenuWhoseControlsContinueAndExitWork()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                BackMenu menu = Get<BackMenu>(level, "backMenu");
+                Press(Keys.Escape);
+                Assert.Equal((1, 1), (menu.Active, Get<int>(level, "paused")));
+                level.ShowControlsMenu();
+                Assert.True(Get<ControlsMenu>(level, "controlsMenu").active);
+                Press(Keys.Escape);
+                Assert.Equal((false, 1), (Get<ControlsMenu>(level, "controlsMenu").active, menu.Active));
+                level.ContinueLevel();
+                Assert.Equal((0, 0), (menu.Active, Get<int>(level, "paused")));
+
+                Press(Keys.Space);
+                Assert.Equal(1, Get<int>(level, "paused"));
+                Press(Keys.P);
+                Assert.True(Get<bool>(level, "displayPath"));
+                level.ExitLevel();
+                Assert.Equal(1, PlayState);
+            });
         }
 
         [Fact]
