@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -94,6 +95,43 @@ namespace HydraulicEmpire.Tests
                 Assert.True(Get<bool>(level, "displayPath"));
                 level.ExitLevel();
                 Assert.Equal(1, PlayState);
+            });
+        }
+
+        [Fact]
+        public void WavesWaitForTheFirstSpendThenSpawnPayInterestAndBonusKillsPayAndALeakCostsALife()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                List<Wave> waves = Get<List<Wave>>(level, "waves");
+                List<Mob> mobs = Get<List<Mob>>(level, "mobs");
+                for (int i = 0; i < 20; i++)
+                    G.Frame();
+                Assert.Equal((150f, 0, 0), (level.Scrap, mobs.Count, waves[0].waveTimer.Timer));
+
+                level.SpendScrap("10");
+                G.Frames(() => mobs.Count > 0, 300);
+                Mob grunt = Assert.IsType<Grunt>(Assert.Single(mobs));
+                // Every 4 s: (140 + 15) * 1.1 % rounds to 2.
+                G.Frames(() => Get<float>(level, "interestGained") > 0, 600);
+                Assert.Equal(142f, level.Scrap);
+
+                // A kill pays the Grunt's 8 scrap, the end of the wave its bonus of 15.
+                grunt.TakeDamage(10000, 0, 0);
+                waves[0].waveTimer.SetTimer(TimeSpan.FromMilliseconds(waves[0].waveTimer.MSec));
+                G.Frame();
+                Assert.Equal((142f + 8 + 15, 2, 2), (level.Scrap, waves.Count, Get<int>(level, "currentWave")));
+
+                // The next wave's first Grunt walks to the end of the path.
+                G.Frames(() => mobs.Any(m => !m.Dead), 300);
+                Mob walker = mobs.Single(m => !m.Dead);
+                Vector3 end = walker.PathNodes.Last();
+                walker.PathNodes.Clear();
+                walker.Pos = end;
+                Set(walker, "moveTo", end);
+                G.Frames(() => !mobs.Contains(walker), 10);
+                Assert.Equal(9, Get<int>(level, "lives"));
             });
         }
 
