@@ -64,9 +64,9 @@ namespace Hydraulic_Empire
                 bkgFrame.Draw(Vector2.Zero);
                 // The title's X offset is minus half its width, and its Y sits 30 scaled units
                 // below the frame's top edge, found from half the frame height.
-                Globals.spriteBatch.DrawString(menuFont, controls, bkgFrame.BkgPos + new Vector2((ctsize.X / -2) * GameGlobals.scaleX, -(bkgFrame.bkgDims.Y / 2 - 30 * GameGlobals.scaleY)), Color.White, 0, Vector2.Zero, 1.1f * GameGlobals.scale, SpriteEffects.None, 0);
+                Globals.spriteBatch.DrawString(menuFont, controls, bkgFrame.BkgPos + new Vector2((ctsize.X / -2), -(bkgFrame.bkgDims.Y / 2 - 30 * GameGlobals.scaleY)), Color.White, 0, Vector2.Zero, 1.1f * GameGlobals.scale, SpriteEffects.None, 0);
                 // The list's top starts 300 scaled units above the frame's centre.
-                Globals.spriteBatch.DrawString(menuFont, info, bkgFrame.BkgPos + new Vector2((infosize.X / -2) * GameGlobals.scaleX, -(300 * GameGlobals.scaleY)), Color.White, 0, Vector2.Zero, 0.7f * GameGlobals.scale, SpriteEffects.None, 0);
+                Globals.spriteBatch.DrawString(menuFont, info, bkgFrame.BkgPos + new Vector2((infosize.X / -2), -(300 * GameGlobals.scaleY)), Color.White, 0, Vector2.Zero, 0.7f * GameGlobals.scale, SpriteEffects.None, 0);
                 continueGame.Draw(Vector2.Zero);
 
             }
