@@ -136,6 +136,42 @@ namespace HydraulicEmpire.Tests
         }
 
         [Fact]
+        public void TheKeeperSnipesAMobForManaAttacksItWhenOrderedAndWalksWhereSent()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                Builder keeper = Get<Builder>(level, "builder");
+                List<Mob> mobs = Get<List<Mob>>(level, "mobs");
+                level.SpendScrap("0");
+                G.Frames(() => mobs.Count > 0, 300);
+                Mob grunt = mobs[0];
+
+                // As a click on a mob with Snipe picked orders it: 22-35 damage for 27 of the 100 mana.
+                float health = grunt.Health;
+                keeper.AddAction(new UnitAction("Snipe", 1));
+                keeper.abilityTarget = grunt;
+                G.Frames(() => grunt.Health < health, 300);
+                Assert.InRange(health - grunt.Health, 20, 35);
+                Assert.InRange(keeper.CurrentMana, 73, 76);
+
+                // As a right-click on a mob orders it.
+                health = grunt.Health;
+                keeper.AddAction(new UnitAction("AttackTarget", 1));
+                keeper.Target = grunt;
+                G.Frames(() => grunt.Health < health, 600);
+
+                // As a right-click on the ground orders it.
+                Vector3 to = Get<HexGrid>(level, "grid").GetWorldPos(new Vector2(6, 6));
+                keeper.MoveTo = to;
+                keeper.actions.Clear();
+                keeper.AddAction(new UnitAction("MoveToLocation", 1));
+                keeper.Repath(new Vector2(to.X, to.Y));
+                G.Frames(() => Vector2.Distance(new Vector2(keeper.Pos.X, keeper.Pos.Y), new Vector2(to.X, to.Y)) < 1, 900);
+            });
+        }
+
+        [Fact]
         public void ClearingEveryWaveWinsSavesTheScoreAndCoresPostsItAndContinueReturnsToTheMap()
         {
             OnSave(SaveRoot(), () =>
