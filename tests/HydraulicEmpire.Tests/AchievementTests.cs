@@ -55,6 +55,9 @@ namespace HydraulicEmpire.Tests
             {
                 AchievementFlags flags = GameGlobals.achievementFlags;
                 Save save = GameGlobals.save;
+                // None granted yet: other tests win levels too.
+                ((SortedSet<string>)typeof(Steamworks.SteamUserStats).GetField("achievements", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+                File.Delete(Path.Combine(G.GameDir, "steam_achievements.txt"));
                 void Finish(int difficulty, bool win, bool noTowers)
                 {
                     flags.Reset();
