@@ -136,6 +136,29 @@ namespace HydraulicEmpire.Tests
         }
 
         [Fact]
+        public void TheKeeperBuildsAChosenGatlingBesideThePathAndItShootsTheGruntsThatPass()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter();
+                HexGrid grid = Get<HexGrid>(level, "grid");
+                List<Mob> mobs = Get<List<Mob>>(level, "mobs");
+                // A click on the hex, then on the ring's Gatling button.
+                Set(level, "selectedGridLoc", grid.GetGridLocation(new Vector2(4, 4)));
+                TowerButton gatling = Get<List<TowerButton>>(level, "towerButtons")[0];
+                gatling.Update(Vector2.Zero, level.Scrap);
+                gatling.CallDelegate();
+                G.Wait(() => Get<EndingThread>(level, "loadTowerThread").Done);
+                Tower tower = (Tower)Assert.Single(Get<List<GridObject>>(level, "towersToConstruct"));
+                G.Frames(() => Get<List<GridObject>>(level, "towers").Contains(tower), 1500);
+
+                G.Frames(() => mobs.Count > 0 && mobs[0].Health < mobs[0].MaxHealth, 1500);
+                Assert.Same(mobs[0], tower.target);
+                Assert.Equal(0, GameGlobals.heroScore);
+            });
+        }
+
+        [Fact]
         public void TheKeeperSnipesAMobForManaAttacksItWhenOrderedAndWalksWhereSent()
         {
             OnSave(SaveRoot(), () =>
