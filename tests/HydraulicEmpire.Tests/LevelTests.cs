@@ -159,6 +159,30 @@ namespace HydraulicEmpire.Tests
         }
 
         [Fact]
+        public void TheTowerMenuUpgradesForScrapAndSellsForSeventyPercentFreeingTheHex()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Level level = Enter(5);
+                Tower tower = (Tower)Get<List<GridObject>>(level, "towers")[0];
+                TowerMenu menu = Get<TowerMenu>(level, "towerMenu");
+                float scrap = level.Scrap;
+                menu.OpenMenu(Vector2.Zero, tower.menuPacket);
+                PurchaseButton upgrade = Get<List<PurchaseButton>>(menu, "buttons")[0];
+                upgrade.Update(Vector2.Zero, level.Scrap);
+                upgrade.CallDelegate();
+                // A level-1 upgrade costs three quarters of the 60 paid so far.
+                Assert.Equal((scrap - 45, 2, 105f), (level.Scrap, tower.Level, tower.TotalValue));
+
+                menu.OpenMenu(Vector2.Zero, tower.menuPacket);
+                menu.SellTowerFunc(null);
+                Assert.Equal(scrap - 45 + 74, level.Scrap);
+                Assert.Empty(Get<List<GridObject>>(level, "towers"));
+                Assert.True(Get<HexGrid>(level, "grid").IsLocationEmpty(new Vector2(2, 5)));
+            });
+        }
+
+        [Fact]
         public void TheKeeperSnipesAMobForManaAttacksItWhenOrderedAndWalksWhereSent()
         {
             OnSave(SaveRoot(), () =>
