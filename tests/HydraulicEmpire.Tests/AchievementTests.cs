@@ -42,12 +42,6 @@ namespace HydraulicEmpire.Tests
             });
         }
 
-        bool Granted(string name)
-        {
-            string file = Path.Combine(G.GameDir, "steam_achievements.txt");
-            return File.Exists(file) && new List<string>(File.ReadAllLines(file)).Contains(name);
-        }
-
         [Fact]
         public void BeatingLevel1AboveEasyWithoutBuildingATowerGrantsItsAchievement()
         {
@@ -66,13 +60,13 @@ namespace HydraulicEmpire.Tests
                 }
 
                 Finish(1, true, false);
-                Assert.True(Granted("BEAT_LEVEL_1"));
-                Assert.False(Granted("BEAT_LEVEL_1_NO_BUILT_TOWERS"));
+                Assert.True(G.Granted("BEAT_LEVEL_1"));
+                Assert.False(G.Granted("BEAT_LEVEL_1_NO_BUILT_TOWERS"));
                 Finish(0, true, true);
                 Finish(1, false, true);
-                Assert.False(Granted("BEAT_LEVEL_1_NO_BUILT_TOWERS"));
+                Assert.False(G.Granted("BEAT_LEVEL_1_NO_BUILT_TOWERS"));
                 Finish(2, true, true);
-                Assert.True(Granted("BEAT_LEVEL_1_NO_BUILT_TOWERS"));
+                Assert.True(G.Granted("BEAT_LEVEL_1_NO_BUILT_TOWERS"));
             });
         }
     }

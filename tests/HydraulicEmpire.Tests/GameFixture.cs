@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -187,19 +188,33 @@ namespace HydraulicEmpire.Tests
         }
 
         /// <summary>
-        /// Plays a level as the game starts one: GameState 1 (Play), then GamePlay.LoadLevel (on
-        /// difficulty 1 with the Gatling tower, as the first run's story hands over) builds it on
-        /// its loader thread behind the load screen. A few frames then update and draw it.
+        /// Plays a level as the game starts one: GameState 1 (Play), then GamePlay.LoadLevel (by
+        /// default on difficulty 1 with the Gatling tower, as the first run's story hands over)
+        /// builds it on its loader thread behind the load screen. A few frames then update and draw it.
         /// </summary>
-        internal Level LoadLevel(int id)
+        internal Level LoadLevel(int id, int difficulty = 1, params string[] towers)
         {
             GamePlay gamePlay = Get<GamePlay>(Game, "gamePlay");
             Globals.GameState = (int)GameStates.GamePlayState;
-            gamePlay.LoadLevel(new LevelStartInfo(id, 1, new List<string> { "1" }));
+            gamePlay.LoadLevel(new LevelStartInfo(id, difficulty, towers.Length > 0 ? towers.ToList() : new List<string> { "1" }));
             Wait(() => !Globals.loadScreen.Loading, 120);
             for (int i = 0; i < 3; i++)
                 Frame();
             return Get<Level>(gamePlay, "level");
+        }
+
+        /// <summary>Whether the Steamworks stand-in has stored the achievement.</summary>
+        public bool Granted(string name)
+        {
+            string file = Path.Combine(GameDir, "steam_achievements.txt");
+            return File.Exists(file) && File.ReadAllLines(file).Contains(name);
+        }
+
+        /// <summary>Whether the score server has logged a request naming this.</summary>
+        public bool Logged(string request)
+        {
+            lock (ServerLog)
+                return ServerLog.Any(l => l.Contains(request));
         }
 
         /// <summary>

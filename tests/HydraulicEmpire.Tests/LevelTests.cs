@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Hydraulic_Empire;
@@ -9,7 +8,6 @@ using Microsoft.Xna.Framework.Input;
 using Object2d;
 using Xunit;
 using static HydraulicEmpire.Tests.GameFixture;
-using Path = System.IO.Path;
 
 namespace HydraulicEmpire.Tests
 {
@@ -23,10 +21,7 @@ namespace HydraulicEmpire.Tests
         Level Enter(int id = 1, int difficulty = 1, params string[] towers)
         {
             EnterWorld();
-            Play.LoadLevel(new LevelStartInfo(id, difficulty, towers.Length > 0 ? towers.ToList() : new List<string> { "1" }));
-            G.Wait(() => !Globals.loadScreen.Loading, 120);
-            G.Frame();
-            Level level = Get<Level>(Play, "level");
+            Level level = G.LoadLevel(id, difficulty, towers);
             Get<List<Tutorial>>(level, "tutorials").Clear();
             Set(level, "activeTutorial", null);
             return level;
@@ -38,18 +33,6 @@ namespace HydraulicEmpire.Tests
             G.Frames(() => Get<bool>(level, "win") || Get<bool>(level, "loss"), 600);
             G.Frame();
             return Get<WinScreen>(level, "winScreen");
-        }
-
-        bool Granted(string name)
-        {
-            string file = Path.Combine(G.GameDir, "steam_achievements.txt");
-            return File.Exists(file) && File.ReadAllLines(file).Contains(name);
-        }
-
-        bool Posted(string request)
-        {
-            lock (G.ServerLog)
-                return G.ServerLog.Any(l => l.Contains(request));
         }
 
         [Fact]
@@ -234,8 +217,8 @@ namespace HydraulicEmpire.Tests
                 XElement lvl = saved.Descendants("Lvl").Single(l => (string)l.Attribute("id") == "1");
                 Assert.Equal((score.ToString(), "4"), (lvl.Element("score").Value, lvl.Element("stars").Value));
                 Assert.Equal((100 + 9 + 1 + 4 * 1.5f).ToString(), saved.Element("researchPoints").Value);
-                Assert.True(Granted("BEAT_LEVEL_1"));
-                G.Wait(() => Posted("post-scores"));
+                Assert.True(G.Granted("BEAT_LEVEL_1"));
+                G.Wait(() => G.Logged("post-scores"));
 
                 end.ConfirmClick();
                 Assert.Equal(1, PlayState);

@@ -18,12 +18,6 @@ namespace HydraulicEmpire.Tests
 
         XElement Server() => XDocument.Load(G.ScoreData).Root;
 
-        bool Logged(string request)
-        {
-            lock (G.ServerLog)
-                return G.ServerLog.Any(l => l.Contains(request));
-        }
-
         [Fact]
         public void NewSaveGetsAUserIdFromTheServerKeepsItAndHasItValidated()
         {
@@ -36,7 +30,7 @@ namespace HydraulicEmpire.Tests
                 Assert.Equal(new[] { save.userId.ToString() }, stored.Root.Elements("userId").Select(u => u.Value));
                 XElement user = Server().Elements("User").Single(u => (int)u.Attribute("id") == save.userId);
                 Assert.Equal((GameGlobals.username, "Steam"), (user.Value, (string)user.Attribute("type")));
-                G.Wait(() => Logged("validate-user.php -> 200 userId=" + save.userId + " "));
+                G.Wait(() => G.Logged("validate-user.php -> 200 userId=" + save.userId + " "));
 
                 int users = Server().Elements("User").Count();
                 Assert.Equal(save.userId, new Save(31).userId);
