@@ -28,6 +28,7 @@ namespace Hydraulic_Empire
         float damage;
 
         Vector3 colorChange;
+        Vector3 colorLost;
 
         McTimer tickTimer;
         McTimer bubbleTimer;
@@ -108,11 +109,13 @@ namespace Hydraulic_Empire
 
 
             // Each colour channel is multiplied and truncated to int, and alpha is kept.
+            Color before = target.FilterColor;
             target.FilterColor = new Color(
                 (int)(target.FilterColor.R * colorChange.X),
                 (int)(target.FilterColor.G * colorChange.Y),
                 (int)(target.FilterColor.B * colorChange.Z),
                 (int)target.FilterColor.A);
+            colorLost = new Vector3(before.R - target.FilterColor.R, before.G - target.FilterColor.G, before.B - target.FilterColor.B);
              
 
             base.Apply();
@@ -122,14 +125,14 @@ namespace Hydraulic_Empire
         {
             Mob target = (Mob)this.target;
 
-            // Dividing by the same change and colorChange reverses Apply, so neither value may
+            // Dividing by the same change and adding back colorLost reverses Apply, so neither value may
             // change while the debuff is active.
             target.SpeedMod = target.SpeedMod / change;
 
             target.FilterColor = new Color(
-                (int)(target.FilterColor.R / colorChange.X),
-                (int)(target.FilterColor.G / colorChange.Y),
-                (int)(target.FilterColor.B / colorChange.Z),
+                (int)(target.FilterColor.R + colorLost.X),
+                (int)(target.FilterColor.G + colorLost.Y),
+                (int)(target.FilterColor.B + colorLost.Z),
                 (int)target.FilterColor.A);
 
 
