@@ -198,27 +198,17 @@ namespace Hydraulic_Empire
 
 
                 effect.CurrentTechnique = effect.Techniques["Technique1"];
-                // All passes are applied first, with any exception discarded, and the mesh is
+                // All passes are applied first, with any exception passed on, and the mesh is
                 // drawn once after the loop, so it renders with the state of the last pass
                 // applied.
                 for (int i = 0; i < effect.CurrentTechnique.Passes.Count; i++)
                 {
-                    try
-                    {
-                        effect.CurrentTechnique.Passes[i].Apply();
-                    }
-                    catch
-                    {
-                    }
+                    effect.CurrentTechnique.Passes[i].Apply();
                 }
-                try
-                {
-                    // An exception from the draw is discarded, and the next mesh is still drawn.
-                    Globals3d.graphicsDevice.DrawIndexedPrimitives
-                    (PrimitiveType.TriangleList, 0, 0, part.NumVertices, 
-                    part.StartIndex, part.PrimitiveCount);
-                }
-                catch { }
+                // An exception from the draw is passed on to the caller.
+                Globals3d.graphicsDevice.DrawIndexedPrimitives
+                (PrimitiveType.TriangleList, 0, 0, part.NumVertices, 
+                part.StartIndex, part.PrimitiveCount);
             }
         }
         #endregion
