@@ -62,7 +62,7 @@ namespace Hydraulic_Empire
 
                     if (currentDistance < range)
                     {
-                        float tempDist = (currentDistance / range);
+                        float tempDist = 1 - (currentDistance / range);
 
                         float tempDamage = ((tempDist * .6f) + .25f) * damage;
 
