@@ -173,6 +173,7 @@ namespace Hydraulic_Empire
         private float damage;
 
         private Vector3 colorChange;
+        private Vector3 colorLost;
 
         private McTimer tickTimer;
         private McTimer bubbleTimer;
@@ -204,11 +205,16 @@ namespace Hydraulic_Empire
             Mob targetMob = (Mob)target;
 
             target.SpeedMod = target.SpeedMod * change;
+            Color before = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X),
                 (int)(target.FilterColor.G * colorChange.Y),
                 (int)(target.FilterColor.B * colorChange.Z),
                 (int)target.FilterColor.A);
            
+            colorLost = new Vector3(before.R - target.FilterColor.R,
+                before.G - target.FilterColor.G,
+                before.B - target.FilterColor.B);
+
             base.Apply();
         }
 
@@ -217,9 +223,9 @@ namespace Hydraulic_Empire
             Mob targetMob = (Mob)target;
 
             target.SpeedMod = target.SpeedMod / change;
-            target.FilterColor = new Color((int)(target.FilterColor.R / colorChange.X),
-                (int)(target.FilterColor.G / colorChange.Y),
-                (int)(target.FilterColor.B / colorChange.Z),
+            target.FilterColor = new Color((int)(target.FilterColor.R + colorLost.X),
+                (int)(target.FilterColor.G + colorLost.Y),
+                (int)(target.FilterColor.B + colorLost.Z),
                 (int)target.FilterColor.A);
 
             base.Remove();
