@@ -359,8 +359,8 @@ namespace Hydraulic_Empire
         }
         public Vector2 DamageVector
         {
-            // Used only by UpdateTalents, which moves damage to this value.
-            get { return new Vector2(5.6f + 0.14f * (GameGlobals.save.heroLevel - 1) + 0.45f * heroDamageTalent, 8.5f + 0.16f * (GameGlobals.save.heroLevel - 1 + 0.55f * heroDamageTalent)); }
+            // Used only by UpdateTalents, which moves damage by the change in this value.
+            get { return new Vector2(5.7f + 0.18f * (GameGlobals.save.heroLevel - 1) + 0.48f * heroDamageTalent, 8.7f + 0.24f * (GameGlobals.save.heroLevel - 1 + 0.61f * heroDamageTalent)); }
         }
         public Vector2 PlaceBombDamageRange
         {
@@ -597,9 +597,9 @@ namespace Hydraulic_Empire
         /// </summary>
         public virtual void UpdateTalents()
         {
-            // Taken before the talents are re-read, so damage becomes DamageVector evaluated with
-            // the previous talent values.
-            Vector2 vecAdd = DamageVector - damage;
+            // Taken before the talents are re-read, so damage moves by the change in DamageVector
+            // between the previous and new talent values.
+            Vector2 vecAdd = DamageVector;
 
             acidRainTalent = GameGlobals.save.heroTalents.talents[0];
             greaseTalent = GameGlobals.save.heroTalents.talents[1];
@@ -615,9 +615,9 @@ namespace Hydraulic_Empire
             // it moves scrapTalent 2 to 0.0013 + 0.00009 = 0.00139.
             double addMe = Math.Round(.0013f + .000045f * scrapTalent - manaTickPercent, 6);
 
-            damage += vecAdd;                                
+            damage += DamageVector - vecAdd;                                
             manaTickPercent += (float)addMe;
-            speedBase = speedLvl1 + 0.015f * (GameGlobals.save.heroLevel - 1) + .02f * heroSpeedTalent;
+            speedBase = speedLvl1 + 0.016f * (GameGlobals.save.heroLevel - 1) + .0755f * heroSpeedTalent;
             // A new timer replaces the old one, so any progress towards the next attack is lost.
             attackTimer = new McTimer((int)(280 * (speedLvl1 * (1 - .025f * heroSpeedTalent))));
         }
