@@ -61,7 +61,7 @@ namespace Hydraulic_Empire
                 }           
             
 
-            base.Draw();
+            base.Update();
         }
 
         public override void Draw(Texture2D SHADOWMAP)
