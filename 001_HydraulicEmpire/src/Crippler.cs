@@ -73,7 +73,7 @@ namespace Hydraulic_Empire
                 shutDownTimer.UpdateTimer(Globals.gameTime);
                 speedDebuffTimer.UpdateTimer(Globals.gameTime);
                 damageDebuffTimer.UpdateTimer(Globals.gameTime);
-                if ((shutDownTimer.Test() || speedDebuffTimer.Test() || damageDebuffTimer.Test() && towerTarget == null))
+                if ((shutDownTimer.Test() || speedDebuffTimer.Test() || damageDebuffTimer.Test()) && towerTarget == null)
                 {
                     targetTimer.UpdateTimer(Globals.gameTime);
                     if (targetTimer.Test())
