@@ -1,8 +1,8 @@
 /*
  * Changes a tower's speed modifier and tints it blue for a fixed timer of 7500. Apply multiplies
  * SpeedModifier by change and scales the filter colors of the tower and its parts. Remove divides
- * by the same values, so each Apply needs one matching Remove for the modifier to return to its
- * earlier value.
+ * SpeedModifier by change and adds back the color amounts Apply took, so each Apply needs one
+ * matching Remove for the modifier to return to its earlier value.
  */
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -18,6 +18,8 @@ namespace Hydraulic_Empire
         int ticks, ticksUsed, tickSpeed, bubbleTimerBase;
         float level, damage;
         Vector3 colorChange;
+        Vector3 towerLoss;
+        List<Vector3> partLoss = new List<Vector3>();
         public CripplerSpeedDebuff(Tower TARGET)
             : base(TARGET, 7500)
         {
@@ -37,12 +39,18 @@ namespace Hydraulic_Empire
             target.SpeedModifier = target.SpeedModifier*change;
             // Red and green are cut while blue is kept, so white (255, 255, 255) becomes (104,
             // 168, 255) after truncation.
+            Color oldColor = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y),
                 (int)(target.FilterColor.B * colorChange.Z), target.FilterColor.A);
+            towerLoss = new Vector3(oldColor.R - target.FilterColor.R, oldColor.G - target.FilterColor.G, oldColor.B - target.FilterColor.B);
+            partLoss.Clear();
             for (int i = 0; i < target.parts.Count; i++)
             {
-                target.parts[i].FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y),
-                    (int)(target.FilterColor.B * colorChange.Z), target.FilterColor.A);
+                Color oldPart = target.parts[i].FilterColor;
+                target.parts[i].FilterColor = new Color((int)(oldPart.R * colorChange.X), (int)(oldPart.G * colorChange.Y),
+                    (int)(oldPart.B * colorChange.Z), oldPart.A);
+                partLoss.Add(new Vector3(oldPart.R - target.parts[i].FilterColor.R, oldPart.G - target.parts[i].FilterColor.G,
+                    oldPart.B - target.parts[i].FilterColor.B));
             }
             base.Apply();
             
@@ -50,12 +58,13 @@ namespace Hydraulic_Empire
         public override void Remove()
         {
             target.SpeedModifier = target.SpeedModifier /change;
-            target.FilterColor = new Color((int)(target.FilterColor.R/colorChange.X), (int)(target.FilterColor.G/colorChange.Y),
-                (int)(target.FilterColor.B/colorChange.Z), target.FilterColor.A);
-            for (int i = 0; i < target.parts.Count; i++)
+            target.FilterColor = new Color((int)(target.FilterColor.R + towerLoss.X), (int)(target.FilterColor.G + towerLoss.Y),
+                (int)(target.FilterColor.B + towerLoss.Z), target.FilterColor.A);
+            for (int i = 0; i < target.parts.Count && i < partLoss.Count; i++)
             {
-                target.parts[i].FilterColor = new Color((int)(target.FilterColor.R / colorChange.X), (int)(target.FilterColor.G / colorChange.Y),
-                    (int)(target.FilterColor.B / colorChange.Z), target.FilterColor.A);
+                Color partColor = target.parts[i].FilterColor;
+                target.parts[i].FilterColor = new Color((int)(partColor.R + partLoss[i].X), (int)(partColor.G + partLoss[i].Y),
+                    (int)(partColor.B + partLoss[i].Z), partColor.A);
             }
             base.Remove();
         }
