@@ -12,7 +12,7 @@ namespace Hydraulic_Empire
     {
         public int gameId;
         public int userId;
-        public bool loadingID = true;
+        public volatile bool loadingID = true;
         public int heroLevel;
         public float researchPoints;
         public float exp;
@@ -423,6 +423,7 @@ namespace Hydraulic_Empire
             }
             catch
             {
+                loadingID = false;
             }
         }
 
@@ -441,36 +442,42 @@ namespace Hydraulic_Empire
         }
         public void UserResponse(IAsyncResult ascb)
         {
-            XDocument XDocResponse;
-            XDocResponse = Globals.mcIo.ReadAsyncXML(ascb);
-            bool njet = false;
-            string toPrint = "";
-            if (XDocResponse != null)
+            try
             {
-                List<XElement> query = (from t in XDocResponse.Descendants("Root")
-                                        select t).ToList();
-
-                if (query.Count > 0 && Convert.ToInt32(query[0].Element("id").Value, Globals.culture) > 0)
+                XDocument XDocResponse;
+                XDocResponse = Globals.mcIo.ReadAsyncXML(ascb);
+                bool njet = false;
+                string toPrint = "";
+                if (XDocResponse != null)
                 {
-                    toPrint = "User ID successfully generated!";
-                    userId = Convert.ToInt32(query[0].Element("id").Value, Globals.culture);
-                    saveFile.Element("Root").Add(new XElement("userId", userId));
-                    HandleSaveFormates(saveFile);
+                    List<XElement> query = (from t in XDocResponse.Descendants("Root")
+                                            select t).ToList();
+
+                    if (query.Count > 0 && Convert.ToInt32(query[0].Element("id").Value, Globals.culture) > 0)
+                    {
+                        toPrint = "User ID successfully generated!";
+                        userId = Convert.ToInt32(query[0].Element("id").Value, Globals.culture);
+                        saveFile.Element("Root").Add(new XElement("userId", userId));
+                        HandleSaveFormates(saveFile);
+                    }
+                    if (query.Count == 0)
+                    {
+                        njet = true;
+
+                        toPrint = "ID could not be generated.";
+                    }
                 }
-                if (query.Count == 0)
+                else
                 {
                     njet = true;
 
-                    toPrint = "ID could not be generated.";
+                    toPrint = "Could not connect to database check your connection and try again.";
                 }
             }
-            else
+            finally
             {
-                njet = true;
-
-                toPrint = "Could not connect to database check your connection and try again.";
+                loadingID = false;
             }
-            loadingID = false;
         }
 
         //leveling functions
