@@ -168,11 +168,11 @@ namespace Hydraulic_Empire
             {
                 if (mobs[i] != target)
                 {
-                    deltaX = Globals.GetDistance(new Vector2(pos.X, pos.Y), new Vector2(mobs[i].Pos.X, mobs[i].Pos.Y));
+                    deltaX = Globals.GetDistance(new Vector2(target.Pos.X, target.Pos.Y), new Vector2(mobs[i].Pos.X, mobs[i].Pos.Y));
 
                     if (deltaX < aoeRange && mobs[i].Flying)
                     {
-                        float percentage = deltaX / aoeRange;
+                        float percentage = 1.0f - deltaX / aoeRange;
                         float damageDealt = (percentage * 0.7f + 0.2f) * damage;
                         mobs[i].TakeDamage(damageDealt, 0, 0);
                     }
