@@ -1,7 +1,8 @@
 /*
  * Slows a mob and darkens its tint for a time that grows with the debuff level. The constructor
  * fixes the duration and the speed factor, Apply multiplies the target's speed and colour down,
- * Remove divides the same factors back out, and Update advances the duration until it sets done.
+ * Remove divides the speed factor back out and adds back the colour Apply took away, and Update
+ * advances the duration until it sets done.
  */
 using System.Collections.Generic;
 using Object2d;
@@ -13,6 +14,7 @@ namespace Hydraulic_Empire
     {
         private float level;
         private Vector3 colorChange;
+        private Vector3 colorTaken;
         private McTimer tickTimer;
         private McTimer bubbleTimer;
 
@@ -43,7 +45,10 @@ namespace Hydraulic_Empire
             Mob _mob = (Mob)target;
 
             target.SpeedMod = target.SpeedMod * change;
-            target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y), (int)(target.FilterColor.B * colorChange.Z), (int)target.FilterColor.A);
+            Color _before = target.FilterColor;
+            Color _after = new Color((int)(_before.R * colorChange.X), (int)(_before.G * colorChange.Y), (int)(_before.B * colorChange.Z), (int)_before.A);
+            colorTaken = new Vector3(_before.R - _after.R, _before.G - _after.G, _before.B - _after.B);
+            target.FilterColor = _after;
 
             base.Apply();
         }
@@ -52,7 +57,7 @@ namespace Hydraulic_Empire
             Mob _mob = (Mob)target;
 
             target.SpeedMod = target.SpeedMod / change;
-            target.FilterColor = new Color((int)(target.FilterColor.R / colorChange.X), (int)(target.FilterColor.G / colorChange.Y), (int)(target.FilterColor.B / colorChange.Z), (int)target.FilterColor.A);
+            target.FilterColor = new Color(target.FilterColor.R + (int)colorTaken.X, target.FilterColor.G + (int)colorTaken.Y, target.FilterColor.B + (int)colorTaken.Z, (int)target.FilterColor.A);
             base.Remove();
         }
     }
