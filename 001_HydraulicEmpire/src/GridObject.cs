@@ -108,8 +108,9 @@ namespace Hydraulic_Empire
                     {
                         mesh.Draw();
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        System.Diagnostics.Debug.WriteLine("Mesh draw failed: " + e);
                     }
                 }
                 #endregion
