@@ -579,6 +579,11 @@ namespace Hydraulic_Empire
                     }
                 }
 
+                if (bestIntersectionDist == null)
+                {
+                    return null;
+                }
+
                 return rows[two].slots[three];
             }
 
@@ -714,7 +719,7 @@ namespace Hydraulic_Empire
         public Vector2? GetGridPos(Vector3 POS)
         {
             int gridy = (int)((POS.Y - 0.866 * hexWidth / 2) / (-0.866 * hexWidth));
-            Vector2? output = new Vector2((int)((POS.X - (hexWidth / 2) * (gridy + 1) % 2) / hexWidth), gridy);
+            Vector2? output = new Vector2((int)((POS.X - (hexWidth / 2) * ((gridy + 1) % 2)) / hexWidth), gridy);
 
             if (output.Value.X < 0 || output.Value.Y < 0 || output.Value.Y > rows.Count - 1 || output.Value.X > rows[(int)output.Value.Y].slots.Count - 1)
             {
@@ -731,24 +736,24 @@ namespace Hydraulic_Empire
                 {
                     if ((int)(output.Value.Y) > 0)
                     {
-                        if (rows[(int)output.Value.Y - 1].slots.Count < (int)output.Value.X)
+                        if (rows[(int)output.Value.Y - 1].slots.Count > (int)output.Value.X)
                         {
                             bestThree.Add(rows[(int)output.Value.Y - 1].slots[(int)output.Value.X]);
                         }
 
-                        if (rows[(int)output.Value.Y - 1].slots.Count < (int)(output.Value.X) + 1)
+                        if (rows[(int)output.Value.Y - 1].slots.Count > (int)(output.Value.X) + 1)
                         {
                             bestThree.Add(rows[(int)output.Value.Y - 1].slots[(int)output.Value.X + 1]);
                         }
                     }
                     if ((int)(output.Value.Y) < rows.Count - 1)
                     {
-                        if (rows[(int)output.Value.Y + 1].slots.Count < (int)output.Value.X)
+                        if (rows[(int)output.Value.Y + 1].slots.Count > (int)output.Value.X)
                         {
                             bestThree.Add(rows[(int)output.Value.Y + 1].slots[(int)output.Value.X]);
                         }
 
-                        if (rows[(int)output.Value.Y + 1].slots.Count < (int)(output.Value.X) + 1)
+                        if (rows[(int)output.Value.Y + 1].slots.Count > (int)(output.Value.X) + 1)
                         {
                             bestThree.Add(rows[(int)output.Value.Y + 1].slots[(int)output.Value.X + 1]);
                         }
@@ -758,7 +763,7 @@ namespace Hydraulic_Empire
                 {
                     if ((int)(output.Value.Y) > 0)
                     {
-                        if (rows[(int)output.Value.Y - 1].slots.Count < (int)output.Value.X)
+                        if (rows[(int)output.Value.Y - 1].slots.Count > (int)output.Value.X)
                         {
                             bestThree.Add(rows[(int)output.Value.Y - 1].slots[(int)output.Value.X]);
                         }
@@ -770,7 +775,7 @@ namespace Hydraulic_Empire
                     }
                     if ((int)(output.Value.Y) < rows.Count - 1)
                     {
-                        if (rows[(int)output.Value.Y + 1].slots.Count < (int)output.Value.X)
+                        if (rows[(int)output.Value.Y + 1].slots.Count > (int)output.Value.X)
                         {
                             bestThree.Add(rows[(int)output.Value.Y + 1].slots[(int)output.Value.X]);
                         }
