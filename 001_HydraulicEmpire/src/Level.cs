@@ -684,7 +684,10 @@ namespace Hydraulic_Empire
                                 }
                                 totalExp += mobs[i].exp;
                             }
-                            mobs.RemoveAt(i);
+                            lock (mobs)
+                            {
+                                mobs.RemoveAt(i);
+                            }
                             i--;
                         }
                     }
@@ -965,7 +968,7 @@ namespace Hydraulic_Empire
 
                                 float distance = builder.Pos.Z;
                                 Vector3 pos = Globals3d.mouseRay.Position +
-                                   (distance - Globals3d.mouseRay.Position.Z / Globals3d.mouseRay.Direction.Z) *
+                                   ((distance - Globals3d.mouseRay.Position.Z) / Globals3d.mouseRay.Direction.Z) *
                                    Globals3d.mouseRay.Direction;
                                 pos = new Vector3(pos.X, pos.Y, .01f);
 
@@ -1273,7 +1276,10 @@ namespace Hydraulic_Empire
         #region UpdateFunctions
         public void AddMob(Object INFO)
         {
-            mobs.Add((Mob)INFO);
+            lock (mobs)
+            {
+                mobs.Add((Mob)INFO);
+            }
 
         }
 
@@ -1378,6 +1384,7 @@ namespace Hydraulic_Empire
             GameGlobals.cursorSlot = 0;
             Return(null, null);
             backgroundMusic.Stop();
+            shadowTarget.Dispose();
 
         }
         #region LoadLevel
@@ -1595,6 +1602,7 @@ namespace Hydraulic_Empire
         {
            
             backgroundMusic.Stop();
+            shadowTarget.Dispose();
             Reload(levelPacket);
           
 
@@ -1605,9 +1613,12 @@ namespace Hydraulic_Empire
         {
             grid.RepathAllNodes();
 
-            for (int i = 0; i < mobs.Count; i++)
+            lock (mobs)
             {
-                mobs[i].Repath(grid);
+                for (int i = 0; i < mobs.Count; i++)
+                {
+                    mobs[i].Repath(grid);
+                }
             }
         }
 
@@ -1678,6 +1689,7 @@ namespace Hydraulic_Empire
         public void ReturnToWorld(Object INFO)
         {
             backgroundMusic.Stop();
+            shadowTarget.Dispose();
             Return(gameId, loss);
         }
 
@@ -1699,7 +1711,15 @@ namespace Hydraulic_Empire
               towers.Remove(t);
             }
 
-            Repath(null);
+            if (pathingThread.Done)
+            {
+                pathingThread.StartThread(null);
+                repathMobs = false;
+            }
+            else
+            {
+                repathMobs = true;
+            }
 
 
         }
@@ -1708,7 +1728,7 @@ namespace Hydraulic_Empire
         {
             ResetTowerButtons(null);
             waitingTowerString = Convert.ToString(INFO, Globals.culture);
-            loadTowerThread.StartThread(grid.ReturnGridLocationOfGridObject(selectedGridLoc));
+            StartSetTower(grid.ReturnGridLocationOfGridObject(selectedGridLoc));
             towerSelectMenu.CloseMenu(null);
 
         }
