@@ -145,7 +145,7 @@ namespace Hydraulic_Empire
         }
         public void OptionsClick()
         {
-            selected = buttonList[2];
+            selected = buttonList[1];
             Globals.GameState = 6;
         }
         public void PatchesClick()
