@@ -219,7 +219,7 @@ namespace Hydraulic_Empire
             {
                 difficultyBonus = 1.38f;
             }
-            else
+            else if (difficulty != 0)
             {
                 difficultyBonus = 1.0f + (0.15f * difficulty);
             }
