@@ -38,6 +38,7 @@ namespace Hydraulic_Empire
                     {
                         active = true;
                     }
+                    break;
                 }
             }
         }
