@@ -94,7 +94,7 @@ namespace Hydraulic_Empire
         {
             if (X == 0)
             {
-                if (Y == 1)
+                if (Y > 0)
                     return (float)Math.PI / 2.0f;
                 else
                     return -(float)Math.PI / 2.0f;
