@@ -23,11 +23,11 @@ namespace Hydraulic_Empire
 
         public override void Apply(Tower TOWER)
         {
-            TOWER.DamageModifier = Apply(TOWER.DamageModifier);
+            TOWER.RangeModifier = Apply(TOWER.RangeModifier);
         }
         public override void Remove(Tower TOWER)
         {
-            TOWER.DamageModifier = Remove(TOWER.DamageModifier);
+            TOWER.RangeModifier = Remove(TOWER.RangeModifier);
         }
     }
 }
