@@ -124,7 +124,8 @@ namespace Hydraulic_Empire
             recycleTimer.UpdateTimer(Globals.gameTime);
             if(recycleTimer.Test() && !dead && currentClipName != "SpawnMob"){
                 // Look For A Corpse.
-                TargetCorpse(mobs);
+                if (target == null)
+                    TargetCorpse(mobs);
                 if (target != null){
                     // Move To And And Eat Target.
                     if (currentClipName != "EatCorpse") {
@@ -183,7 +184,8 @@ namespace Hydraulic_Empire
             if (currentCorpseValue >= 50 && !Dead && corpses.Count > 0)
             {
                 // Find A Random Corpse That Isn't Too Expensive.
-                slotHolder = Globals.rand.Next(1, corpses.Count + 1) - 1;
+                if (currentClipName != "SpawnMob")
+                    slotHolder = Globals.rand.Next(1, corpses.Count + 1) - 1;
                 if (currentClipName != "SpawnMob" && valueOut[corpses[slotHolder]] < currentCorpseValue){
                     RunClip("SpawnMob", 1200);
                     animationSpeed = 1;
