@@ -117,9 +117,9 @@ namespace Hydraulic_Empire
                 {
                     if (!assets[k].HasAlpha)
                         assets[k].Draw(shadowMap);
-                } catch
+                } catch (Exception e)
                 {
-
+                    System.Diagnostics.Debug.WriteLine(e);
                 }
             }
             for (int k = 0; k < assets.Count(); k++)
@@ -128,9 +128,9 @@ namespace Hydraulic_Empire
                 {
                     if (assets[k].HasAlpha)
                         assets[k].Draw(shadowMap);
-                } catch
+                } catch (Exception e)
                 {
-
+                    System.Diagnostics.Debug.WriteLine(e);
                 }
             }
         }
