@@ -342,12 +342,12 @@ namespace Hydraulic_Empire
 
         /// <summary>
         /// A net shot needs all of these: a flying target, a ready net cooldown, a target without
-        /// NetDebuff, and a held net target. If the outer test passes but the inner one fails,
-        /// nothing is fired on this call.
+        /// NetDebuff, and a held net target. If any of these is missing, a bullet is fired
+        /// instead.
         /// </summary>
         public override void StartAttack(List<Mob> mobs)
         {
-            if(target.Flying && netTimer.Test())
+            if(target.Flying && netTimer.Test() && !target.CheckForBuff("NetDebuff") && netTarget != null)
             {
                 if(!target.CheckForBuff("NetDebuff") && netTarget != null)
                 {
