@@ -111,8 +111,9 @@ namespace Hydraulic_Empire
                     done = true;
                 }
 
-                if (travelTimer.Timer > travelTimer.MSec * .8f)
+                if (!sentSmokeCloud && travelTimer.Timer > travelTimer.MSec * .8f)
                 {
+                    sentSmokeCloud = true;
                     PassEffect(new SmokeCloud(new Vector3(target.Pos.X, target.Pos.Y - 1f, target.Pos.Z + 1.5f), PassEffect));
                 }
             }
