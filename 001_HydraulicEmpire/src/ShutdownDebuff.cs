@@ -17,6 +17,8 @@ namespace Hydraulic_Empire
         int ticks, ticksUsed, tickSpeed, bubbleTimerBase;
         float level, damage;
         Vector3 colorChange;
+        Vector3 towerLoss;
+        List<Vector3> partLoss = new List<Vector3>();
         public ShutDownDebuff(Tower TARGET, float LEVEL)
             : base(TARGET, 4200)
         {
@@ -34,13 +36,19 @@ namespace Hydraulic_Empire
         {
             target.shutDown = true;
             // Each channel is scaled and then truncated to an int, e.g. an R of 200 becomes 200 ×
-            // 0.35 = 70, while alpha is kept.
+            // 0.35 = 70, while alpha is kept. What each channel lost is kept for Remove.
+            Color oldColor = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y),
                 (int)(target.FilterColor.B * colorChange.Z), target.FilterColor.A);
+            towerLoss = new Vector3(oldColor.R - target.FilterColor.R, oldColor.G - target.FilterColor.G, oldColor.B - target.FilterColor.B);
+            partLoss.Clear();
             for (int i = 0; i < target.parts.Count; i++)
             {
-                target.parts[i].FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y),
-                    (int)(target.FilterColor.B * colorChange.Z), target.FilterColor.A);
+                Color oldPart = target.parts[i].FilterColor;
+                target.parts[i].FilterColor = new Color((int)(target.parts[i].FilterColor.R * colorChange.X), (int)(target.parts[i].FilterColor.G * colorChange.Y),
+                    (int)(target.parts[i].FilterColor.B * colorChange.Z), target.parts[i].FilterColor.A);
+                partLoss.Add(new Vector3(oldPart.R - target.parts[i].FilterColor.R, oldPart.G - target.parts[i].FilterColor.G,
+                    oldPart.B - target.parts[i].FilterColor.B));
             }
             base.Apply();
             
@@ -48,14 +56,14 @@ namespace Hydraulic_Empire
         public override void Remove()
         {
             target.shutDown = false;
-            // Dividing by the same factors reverses the scaling, e.g. an R of 70 becomes 70 / 0.35
+            // Adding back what Apply took reverses the scaling, e.g. an R of 70 becomes 70 + 130
             // = 200.
-            target.FilterColor = new Color((int)(target.FilterColor.R/colorChange.X), (int)(target.FilterColor.G/colorChange.Y),
-                (int)(target.FilterColor.B/colorChange.Z), target.FilterColor.A);
-            for (int i = 0; i < target.parts.Count; i++)
+            target.FilterColor = new Color((int)(target.FilterColor.R + towerLoss.X), (int)(target.FilterColor.G + towerLoss.Y),
+                (int)(target.FilterColor.B + towerLoss.Z), target.FilterColor.A);
+            for (int i = 0; i < target.parts.Count && i < partLoss.Count; i++)
             {
-                target.parts[i].FilterColor = new Color((int)(target.FilterColor.R / colorChange.X), (int)(target.FilterColor.G / colorChange.Y),
-                    (int)(target.FilterColor.B / colorChange.Z), target.FilterColor.A);
+                target.parts[i].FilterColor = new Color((int)(target.parts[i].FilterColor.R + partLoss[i].X), (int)(target.parts[i].FilterColor.G + partLoss[i].Y),
+                    (int)(target.parts[i].FilterColor.B + partLoss[i].Z), target.parts[i].FilterColor.A);
             }
             base.Remove();
         }
