@@ -163,7 +163,7 @@ namespace Hydraulic_Empire
 
                 Texture2D tex;
                 // Chooses the cast by the full type name; any mesh effect that is neither
-                // SkinnedEffect nor a BasicEffect makes the cast throw.
+                // SkinnedEffect nor a BasicEffect supplies no texture of its own.
                 if (mesh.Effects[0].GetType().ToString() == "Microsoft.Xna.Framework.Graphics.SkinnedEffect")
                 {
                     SkinnedEffect skinnedEffect;
@@ -173,8 +173,8 @@ namespace Hydraulic_Empire
                 else
                 {
                     BasicEffect basicEffect;
-                    basicEffect = ((BasicEffect)mesh.Effects[0]);
-                    tex = basicEffect.Texture;
+                    basicEffect = mesh.Effects[0] as BasicEffect;
+                    tex = basicEffect != null ? basicEffect.Texture : null;
                 }
 
                 // The last active addon texture replaces the mesh's own texture.
