@@ -255,6 +255,7 @@ namespace Hydraulic_Empire
             {
                 try
                 {
+                    startBone = -1;
                     for (int b = 0; b < myModel.Bones.Count; b++)
                     {
                         if (myModel.Bones[b].Name.Contains("Master"))
@@ -263,6 +264,8 @@ namespace Hydraulic_Empire
                             break;
                         }
                     }
+                    if (startBone < 0)
+                        throw new KeyNotFoundException("Master");
                 }
                 catch
                 {
