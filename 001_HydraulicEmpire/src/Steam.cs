@@ -30,7 +30,7 @@ namespace Hydraulic_Empire
             duration = new McTimer(DURATION);
             direction = DIRECTION;
 
-            int randNum = Globals.rand.Next(1, 5);
+            int randNum = Globals.rand.Next(1, 6);
 
             if (randNum == 1)
                 addonTextures.Add(new Object3d.AddonTexture(Globals.content.Load<Texture2D>("sourceimages\\Particles\\Steam1"), "2"));
