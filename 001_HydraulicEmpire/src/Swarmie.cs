@@ -275,9 +275,12 @@ namespace Hydraulic_Empire
                         }
                     }
 
-                    if (assignmentType != 4 && currentClipName != "OnMob")
+                    if (assignmentType != 4)
                     {
-                        RunClip("OnMob", 9999999);
+                        if (currentClipName != "OnMob")
+                        {
+                            RunClip("OnMob", 9999999);
+                        }
 
                         if (!assignment.CheckForBuff("SwarmieZoomBuff"))
                         {
@@ -337,7 +340,19 @@ namespace Hydraulic_Empire
                 else if (assignment.GetType().ToString() == "Hydraulic_Empire.Recycler")
                 {
                     Recycler tempRec = (Recycler)assignment;
-                    tempRec.tinkerSlot = null;
+                    if (tempRec.swarmieLeftSlot == this)
+                    {
+                        tempRec.swarmieLeftSlot = null;
+                    }
+                    if (tempRec.swarmieRightSlot == this)
+                    {
+                        tempRec.swarmieRightSlot = null;
+                    }
+                }
+                else if (assignment.GetType().ToString() == "Hydraulic_Empire.ShifterPlatform")
+                {
+                    ShifterPlatform tempSP = (ShifterPlatform)assignment;
+                    tempSP.seats.Remove(this);
                 }
                 
                 pos = new Vector3(pos.X, pos.Y, 0.01f);
