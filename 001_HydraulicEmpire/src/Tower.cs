@@ -319,6 +319,7 @@ namespace Hydraulic_Empire
                 if (buffList[i].done)
                 {
                     RemoveBuff(buffList[i]);
+                    i--;
                 }
             }
         }
@@ -355,7 +356,7 @@ namespace Hydraulic_Empire
         public virtual void CheckEngage()
         {
             // Requires a non-null target; Update calls this only when one is set.
-            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range)
+            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range * rangeModifier)
             {
                 target = null;
             }
