@@ -638,7 +638,10 @@ namespace Hydraulic_Empire
                     buffList[i].Update();
 
                     if (buffList[i].done)
+                    {
                         RemoveBuff(buffList[i]);
+                        i--;
+                    }
                 }
                 // Runs after movement so that a waypoint reached this frame is replaced at once.
                 SetNextNode(grid);
@@ -741,6 +744,7 @@ namespace Hydraulic_Empire
                 if (buffList[i].ToString() == "Hydraulic_Empire." + NAME)
                 {
                     RemoveBuff(buffList[i]);
+                    i--;
                 }
             }
         }
