@@ -189,8 +189,8 @@ namespace Hydraulic_Empire
                     towerSet.AddButton(new DragAndDropButton(Globals.content.Load<Texture2D>("2d/Buttons/UI/" + levelMatches[0].Element("name").Value + "Button"), new Vector2(50 * GameGlobals.scaleX + ((towerSet.Buttons.Count % towerButtonRowLength) * 94 * GameGlobals.scaleX), 240 * GameGlobals.scaleY + 80 * GameGlobals.scaleY * (towerSet.Buttons.Count / towerButtonRowLength)), new Vector2(64 * GameGlobals.scaleX, 64 * GameGlobals.scaleY), new Vector2(256, 256), null, Color.White, Convert.ToInt32(current[i], Globals.culture)));
                     if (Convert.ToInt32(current[i], Globals.culture) == newTower)
                     {
-                        towerSet.Buttons[i].ToggleUsed();
-                        towerSet.Buttons[i].toolTip = new ToolTip("The " + levelMatches[0].Element("name").Value + " is required for this level and has already been selected.");
+                        towerSet.Buttons[towerSet.Buttons.Count - 1].ToggleUsed();
+                        towerSet.Buttons[towerSet.Buttons.Count - 1].toolTip = new ToolTip("The " + levelMatches[0].Element("name").Value + " is required for this level and has already been selected.");
                     }
                     else
                     {
