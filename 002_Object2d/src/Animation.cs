@@ -86,7 +86,7 @@ namespace Object2d
             }
             else
             {
-                tempDems = new Vector2(s, obj.Dims.Y);
+                tempDems = new Vector2(s + incrementPerFrame * animationTimer.Timer, obj.Dims.Y);
             }
 
         }
