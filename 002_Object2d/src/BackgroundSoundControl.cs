@@ -87,6 +87,10 @@ namespace Object2d
                 else if (!loop && volume != volumeMax)
                 {
                     volume += .005f * Globals.currentFPS / Globals.goalFPS * volumeMax;
+                    if (volume > volumeMax)
+                    {
+                        volume = volumeMax;
+                    }
                     volumeAdjusted = true;
                     fadeOut = false;
                 }
@@ -171,7 +175,7 @@ namespace Object2d
         /// </summary>
         public virtual void ChooseNextSong()
         {
-            nextSound = Globals.rand.Next(1,sounds.Count + 1);
+            nextSound = Globals.rand.Next(0, sounds.Count);
         }
 
     }
