@@ -712,7 +712,7 @@ namespace Object2d
                 //tip should be above mouse position
                 if (Globals.mouse.newMousePos.X + dims.X > Globals.screenWidth)
                 {
-                    pos = new Vector2(Globals.mouse.newMousePos.X, Globals.mouse.newMousePos.Y) - new Vector2(dims.X / 2 + 20, -dims.Y / 2);
+                    pos = new Vector2(Globals.mouse.newMousePos.X, Globals.mouse.newMousePos.Y) - new Vector2(dims.X / 2 + 20, dims.Y / 2);
                 }
                 else
                 {
