@@ -67,7 +67,7 @@ namespace Object2d
         {
             for (int i = 0; i < this.h.Count; i++)
             {
-                Globals.spriteBatch.DrawString(font, String.Format(h[i]), new Vector2(offset.X + 2, dims.Y * i + offset.Y + 2), Color.Black, 0.0f, new Vector2(0.0f, 0.0f), 1.0f, SpriteEffects.None, 0.0f);
+                Globals.spriteBatch.DrawString(font, h[i], new Vector2(offset.X + 2, dims.Y * i + offset.Y + 2), Color.Black, 0.0f, new Vector2(0.0f, 0.0f), 1.0f, SpriteEffects.None, 0.0f);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Object2d
         {
             for (int i = 0; i < this.h.Count; i++)
             {
-                Globals.spriteBatch.DrawString(font, String.Format(h[i]), new Vector2(offset.X + 2, dims.Y * i + offset.Y + 2), color, 0.0f, new Vector2(0.0f, 0.0f), 1.0f, SpriteEffects.None, 0.0f);
+                Globals.spriteBatch.DrawString(font, h[i], new Vector2(offset.X + 2, dims.Y * i + offset.Y + 2), color, 0.0f, new Vector2(0.0f, 0.0f), 1.0f, SpriteEffects.None, 0.0f);
             }
         }
         // Functions ---------------------------
