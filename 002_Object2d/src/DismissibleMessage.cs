@@ -33,9 +33,9 @@ namespace Object2d
             // The button sits 20 pixels right of and below the screen center, which places it
             // inside the panel.
             button = new Button2d(Globals.content.Load<Texture2D>("2d\\Misc\\solid"), new Vector2(pos.X + 20, pos.Y + 20), new Vector2(80, 40), new Vector2(2, 2), CompleteClick, Color.White);
-            // Panel width scales with screen width over 1920. Height also uses screen width, but
+            // Panel width scales with screen width over 1920. Height scales with screen height
             // over 1080.
-            bkg = new TiledMiddleBkgVert2(Globals.content.Load<Texture2D>("2d\\Misc\\solid"), Globals.content.Load<Texture2D>("2d\\Misc\\solid"), Globals.content.Load<Texture2D>("2d\\Misc\\shade"), new Vector2(Globals.screenWidth / 2, Globals.screenHeight / 2), new Vector2(500 * Globals.screenWidth / 1920, 150 * Globals.screenWidth / 1080));
+            bkg = new TiledMiddleBkgVert2(Globals.content.Load<Texture2D>("2d\\Misc\\solid"), Globals.content.Load<Texture2D>("2d\\Misc\\solid"), Globals.content.Load<Texture2D>("2d\\Misc\\shade"), new Vector2(Globals.screenWidth / 2, Globals.screenHeight / 2), new Vector2(500 * Globals.screenWidth / 1920, 150 * Globals.screenHeight / 1080));
 
         }
 
