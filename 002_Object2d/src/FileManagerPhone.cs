@@ -126,7 +126,7 @@ namespace Object2d
                 {
                     Debug.WriteLine(String.Format("#### Error! #### - [ FileManagerPhone->DeleteFile(string fileName) ] Delete File Error: {0}", ex.Message));
                 }
-                retValue = ((filestream != null) && (!file.FileExists(fileName)));
+                retValue = !file.FileExists(fileName);
             }
             else
             {
@@ -155,7 +155,7 @@ namespace Object2d
                     {
                         Debug.WriteLine(String.Format("#### Error! #### - [ FileManagerPhone->CreateDirectory(string fileName) ] Create Directory Error: {0}", ex.Message));
                     }
-                    retValue = ((filestream != null) && (!file.FileExists(dirName)));
+                    retValue = file.DirectoryExists(dirName);
                 }
                 else
                 {
@@ -185,7 +185,7 @@ namespace Object2d
                 {
                     Debug.WriteLine(String.Format("#### Error! #### - [ FileManagerPhone->DeleteDirectory(string dirName) ] Delete Directory Error: {0}", ex.Message));
                 }
-                retValue = ((filestream != null) && (!file.FileExists(dirName)));
+                retValue = !file.DirectoryExists(dirName);
             }
             else
             {
@@ -200,6 +200,7 @@ namespace Object2d
             if (filestream != null)
             {
                 filestream.Close();
+                filestream = null;
             }
         }
 
