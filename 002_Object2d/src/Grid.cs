@@ -172,8 +172,8 @@ namespace Object2d
         {
             if (point.X > screenShift.X + pos.X &&
                 point.X < screenShift.X + pos.X + gridDims.X * cellDims.X &&
-                point.Y < screenShift.Y + pos.Y &&
-                point.Y > screenShift.Y + pos.Y - gridDims.Y * cellDims.Y)
+                point.Y > screenShift.Y + pos.Y &&
+                point.Y < screenShift.Y + pos.Y + gridDims.Y * cellDims.Y)
             {
                 return true;
             }
