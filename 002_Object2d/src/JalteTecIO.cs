@@ -96,17 +96,16 @@ namespace Object2d
                 // AsyncState must be the HttpWebRequest passed to BeginGetResponse, as ReadXMLweb
                 // and OnGetRequestStream both do.
                 HttpWebRequest myRequest = (HttpWebRequest)asynchronusResult.AsyncState;
-                HttpWebResponse myResponse = (HttpWebResponse)myRequest.EndGetResponse(asynchronusResult);
+                using (HttpWebResponse myResponse = (HttpWebResponse)myRequest.EndGetResponse(asynchronusResult))
+                using (Stream stream = myResponse.GetResponseStream())
+                {
+                    // reading here as XML
+                    xmldoc = XDocument.Load(stream);
+                    stream.Close();
+                    myResponse.Close();
 
-
-                Stream strea = myResponse.GetResponseStream();
-
-                // reading here as XML
-                xmldoc = XDocument.Load(strea);
-                strea.Close();
-                myResponse.Close();
-
-                return xmldoc;
+                    return xmldoc;
+                }
             }
             catch
             {
@@ -204,10 +203,12 @@ namespace Object2d
         public XDocument ReadXMLFile(string s)
         {
             // The file is opened read-only, and FileMode.Open throws if the file does not exist.
-            FileStream fs = File.Open(s, FileMode.Open, FileAccess.Read);
-            xmldoc = XDocument.Load(fs);
+            using (FileStream fs = File.Open(s, FileMode.Open, FileAccess.Read))
+            {
+                xmldoc = XDocument.Load(fs);
 
-            fs.Close();
+                fs.Close();
+            }
 
             return xmldoc;
         }
