@@ -103,11 +103,11 @@ namespace Object2d
             Vector2 origin = font.MeasureString(message);
             if (!fading) // full brightness draw
             {
-                Globals.spriteBatch.DrawString(font, String.Format(message), new Vector2(pos.X - origin.X / 2, pos.Y - origin.Y / 2), color, 0, new Vector2(0, 0), 1f, SpriteEffects.None , 0f);
+                Globals.spriteBatch.DrawString(font, message, new Vector2(pos.X - origin.X / 2, pos.Y - origin.Y / 2), color, 0, new Vector2(0, 0), 1f, SpriteEffects.None , 0f);
             }
             else
             {
-                Globals.spriteBatch.DrawString(font, String.Format(message), new Vector2(pos.X - origin.X / 2, pos.Y - origin.Y / 2), color * (float)(.9f * ((float)(timer.MSec - timer.Timer)) / timer.MSec), 0, new Vector2(0, 0), 1f, SpriteEffects.None, 0f);
+                Globals.spriteBatch.DrawString(font, message, new Vector2(pos.X - origin.X / 2, pos.Y - origin.Y / 2), color * (float)(.9f * ((float)(timer.MSec - timer.Timer)) / timer.MSec), 0, new Vector2(0, 0), 1f, SpriteEffects.None, 0f);
             }
             
         }
