@@ -215,10 +215,10 @@ namespace Object2d
         {
             Vector2 objPos = secondObj.pos;
 
-            if ((pos.X + dims.X / 2f >= objPos.X - secondObj.dims.X / 2f && pos.X - dims.X / 2f <= objPos.X - secondObj.dims.X / 2f) ||
-                (pos.X + dims.X / 2f >= objPos.X + secondObj.dims.X / 2f && pos.X - dims.X / 2f <= objPos.X + secondObj.dims.X / 2f) &&
-                ((pos.Y + dims.Y / 2f >= objPos.Y - secondObj.dims.Y / 2f) && (pos.Y - dims.Y / 2f <= objPos.Y - secondObj.dims.Y / 2f)) ||
-                (pos.Y + dims.Y / 2f >= objPos.Y + secondObj.dims.Y / 2f && pos.Y - dims.Y / 2f <= objPos.Y + secondObj.dims.Y / 2f))
+            if (((pos.X + dims.X / 2f >= objPos.X - secondObj.dims.X / 2f && pos.X - dims.X / 2f <= objPos.X - secondObj.dims.X / 2f) ||
+                (pos.X + dims.X / 2f >= objPos.X + secondObj.dims.X / 2f && pos.X - dims.X / 2f <= objPos.X + secondObj.dims.X / 2f)) &&
+                (((pos.Y + dims.Y / 2f >= objPos.Y - secondObj.dims.Y / 2f) && (pos.Y - dims.Y / 2f <= objPos.Y - secondObj.dims.Y / 2f)) ||
+                (pos.Y + dims.Y / 2f >= objPos.Y + secondObj.dims.Y / 2f && pos.Y - dims.Y / 2f <= objPos.Y + secondObj.dims.Y / 2f)))
             {
                 return true;
             }
@@ -448,9 +448,10 @@ namespace Object2d
             myModel = copy.myModel;
             pos = new Vector2(copy.Pos.X, copy.Pos.Y);
             dims = new Vector2(copy.Dims.X, copy.Dims.Y);
-            frameSize = new Vector2(copy.Dims.X, copy.Dims.Y);
+            frameSize = new Vector2(copy.FrameSize.X, copy.FrameSize.Y);
             rot = copy.Rot;
             active = copy.Active;
+            color = copy.color;
             myAnimate = new Animate();
         }
 
