@@ -63,13 +63,13 @@ namespace Object2d
                 {
 
                     xDistance = nodeList[i].X - nodeList[i + 1].X;
-                    StartingPoint = nodeList[i + 1];
+                    StartingPoint.X = nodeList[i + 1].X;
                 }
                 if (yDistance < 0)
                 {
 
                     yDistance = nodeList[i].Y - nodeList[i + 1].Y;
-                    StartingPoint = nodeList[i + 1];
+                    StartingPoint.Y = nodeList[i + 1].Y;
 
                 }
 
