@@ -38,7 +38,7 @@ namespace Object2d
             set
             {
                 float distance = (float)Math.Sqrt(Math.Pow(value.X - pos.X, 2) + Math.Pow(value.Y - pos.Y, 2));
-                vel = new Vector2((value.X - pos.X) * (speed / distance), (value.Y - pos.Y) * (speed / distance));
+                vel = distance == 0 ? Vector2.Zero : new Vector2((value.X - pos.X) * (speed / distance), (value.Y - pos.Y) * (speed / distance));
             }
         }
 
