@@ -61,7 +61,7 @@ namespace Object2d
 
         public void CalculatePercent()
         {
-            float barTopLeftY = bar.bkgDims.Y - grip.bkgDims.Y;
+            float barTopLeftY = bar.GetTopLeft().Y + bar.bkgDims.Y - grip.bkgDims.Y;
 
             barTopLeftY -= bar.GetTopLeft().Y;
 
