@@ -109,7 +109,7 @@ namespace Object2d
                     {
                         // The first column is centered on x 39 in 1920-wide units. Row y is 10
                         // plus 30 per row in 1080-high units, so at 1080 high row 2 sits at y 70.
-                        tPos = new Vector2((39 * Globals.screenWidth / 1920) - (font.MeasureString(entries[i][j]).X / 2), (10 + (i * 30)) * Globals.screenHeight / 1080);
+                        tPos = new Vector2((39 * Globals.screenWidth / 1920) - (font.MeasureString(entries[i][j]).X * fontScale / 2), (10 + (i * 30)) * Globals.screenHeight / 1080);
                     }
                     else if (j == 1)
                     {
