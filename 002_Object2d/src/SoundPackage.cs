@@ -50,6 +50,8 @@ namespace Object2d
 
         public virtual void Play()
         {
+            if (soundInstance != null)
+                soundInstance.Dispose();
             soundInstance = sound.CreateInstance();
 
             soundInstance.Volume = Globals.volumeSound * volume;
