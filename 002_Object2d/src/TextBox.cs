@@ -301,11 +301,11 @@ namespace Object2d
                             // CapsLock only toggles case and appends nothing.
                             shifting = 1 - shifting;
                         }
-                        else if (shifting == 1)
+                        else if (shifting == 1 && key.Length == 1)
                         {
                             Text += key;
                         }
-                        else
+                        else if (key.Length == 1)
                         {
                             // Letter key names are upper case, so A becomes a while shifting is 0.
                             Text += key.ToLower();
@@ -317,7 +317,7 @@ namespace Object2d
 
             // Placing the cursor at the measured width of visibleText, with the same 4-unit inset
             // as the constructor, keeps it just after the last visible character.
-            cursor.Pos = new Vector2(pos.X - dims.X/2 + font.MeasureString(visibleText).X + 4, pos.Y);
+            cursor.Pos = new Vector2(pos.X - dims.X/2 + font.MeasureString(isPassword ? passwordChars : visibleText).X + 4, pos.Y);
 
         }
 
