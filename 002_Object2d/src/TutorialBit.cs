@@ -117,7 +117,7 @@ namespace Object2d
             {
                 int xOffset = pos.X + 10 + offset;
                 if (textCentered)
-                    xOffset = (pos.Y + 10 + offset) + ((470 - (pos.Y + 10 + offset)) / 2) - (int)font.MeasureString(text).X / 2;
+                    xOffset = (pos.X + 10 + offset) + ((pos.X + pos.Width - (pos.X + 10 + offset)) / 2) - (int)font.MeasureString(text).X / 2;
 
                 Globals.spriteBatch.DrawString(font, text, new Vector2(xOffset, pos.Y + 10 + ((pos.Height / 2) - (font.MeasureString(text).Y / 2))), fontColor, 0, Vector2.Zero, 0.55f, SpriteEffects.None, 0);
             }
@@ -142,7 +142,7 @@ namespace Object2d
                 if (vertCentered)
                     Globals.spriteBatch.DrawString(font, text, new Vector2(xOffset + screenShift.X, pos.Y + (int)screenShift.Y + 10), fontColor);
                 else
-                    Globals.spriteBatch.DrawString(font, text, new Vector2(xOffset, pos.Y + 10), fontColor, 0, Vector2.Zero, 0.85f * fontScale, SpriteEffects.None, 0);
+                    Globals.spriteBatch.DrawString(font, text, new Vector2(xOffset + screenShift.X, pos.Y + (int)screenShift.Y + 10), fontColor, 0, Vector2.Zero, 0.85f * fontScale, SpriteEffects.None, 0);
             }
         }
     }
