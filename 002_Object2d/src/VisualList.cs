@@ -33,6 +33,10 @@ namespace Object2d
             scroll = Vector2.Zero;
             font = Globals.content.Load<SpriteFont>("Fonts\\Arial16");
             hover = new Basic2d(Globals.content.Load<Texture2D>("2d\\Misc\\Shade"), new Vector2(0, 0), new Vector2(this.dims.X, this.dims.Y));            menuBG = new Basic2d(Globals.content.Load<Texture2D>("2d\\Misc\\Solid"), new Vector2(0, 0), new Vector2(200, 400));
+            rightClickMenu = new RightClickMenu();
+            rightClickMenu.Options.Add(new ObjectTextButton(Globals.content.Load<Texture2D>("2d\\Misc\\Solid"), new Vector2(200, 200), new Vector2(150, 40), new Vector2(150, 40), new PassObject(MoveUp), font, "Move Up", Color.Black, null));
+            rightClickMenu.Options.Add(new ObjectTextButton(Globals.content.Load<Texture2D>("2d\\Misc\\Solid"), new Vector2(200, 200), new Vector2(150, 40), new Vector2(150, 40), new PassObject(MoveDown), font, "Move Down", Color.Black, null));
+            rightClickMenu.Options.Add(new ObjectTextButton(Globals.content.Load<Texture2D>("2d\\Misc\\Solid"), new Vector2(200, 200), new Vector2(150, 40), new Vector2(150, 40), new PassObject(Delete), font, "Delete", Color.Black, null));
             selected = null;
 
         }
@@ -214,6 +218,10 @@ namespace Object2d
             rightClickMenu.Open = false;
             SelectableTextButton t = (SelectableTextButton)info;
             rows.Remove(t);
+            if (selected == t) selected = null;
+            int shade = 4;
+            menuBG.Dims = rows.Count > 0 ? new Vector2(rows[0].Dims.X + shade, Math.Min(rows.Count, height) * rows[0].Dims.Y + shade) : new Vector2(menuBG.Dims.X, shade);
+            menuBG.Pos = new Vector2(pos.X + (menuBG.Dims.X - shade) / 2, pos.Y + (menuBG.Dims.Y - shade) / 2);
         }
 
         /// <summary>
