@@ -68,20 +68,20 @@ namespace Object2d
 
         public String ReturnItemFromWeight()
         {
-            int decimalWeight = Globals.rand.Next(1, (int)totalWeight + 1);
+            float decimalWeight = (float)(Globals.rand.NextDouble() * totalWeight);
             float wcounter = 0;
 
             for (int c = 0; c < itemList.Count; c++)
             {
                 wcounter += itemList[c].weight;
 
-                if (wcounter >= decimalWeight)
+                if (wcounter > decimalWeight)
                 {
                     return itemList[c].item;
                 }
             }
 
-            return itemList[itemList.Count - 1].item;
+            return itemList.Count > 0 ? itemList[itemList.Count - 1].item : null;
 
         }
 
