@@ -84,7 +84,7 @@ namespace Object3d
                 sign = 1;
             }
 
-            Vector3 ReturnRot = Vector3.Zero;
+            Vector3 ReturnRot = STARTROT;
             if (fullRot != 0)
             {
                 //Rotate to that position
@@ -92,9 +92,9 @@ namespace Object3d
                 float turnRot = (float)(Math.Min(MAXROT, Math.Abs(difference))) * sign;
 
                 ReturnRot = new Vector3(STARTROT.X, STARTROT.Y, STARTROT.Z + turnRot);
-                if (STARTROT.Z > 6.28f || STARTROT.Z < -6.28f)
+                if (ReturnRot.Z > 6.28f || ReturnRot.Z < -6.28f)
                 {
-                    ReturnRot = new Vector3(STARTROT.X, STARTROT.Y, STARTROT.Z - 6.28f * STARTROT.Z / Math.Abs(STARTROT.Z));
+                    ReturnRot = new Vector3(ReturnRot.X, ReturnRot.Y, ReturnRot.Z - 6.28f * ReturnRot.Z / Math.Abs(ReturnRot.Z));
                 }
             }
             return ReturnRot;
@@ -254,7 +254,7 @@ namespace Object3d
             //check for the case of using opposite directional vectors
             if (Math.Abs(cosa - (-1.0f)) < 0.000001f)
             {
-                return new Quaternion(up, MathHelper.ToRadians(180));
+                return Quaternion.CreateFromAxisAngle(up, MathHelper.ToRadians(180));
             }
             //check for the case of using same directional vectors
             else if (Math.Abs(cosa - (1.0f)) < 0.000001f)
