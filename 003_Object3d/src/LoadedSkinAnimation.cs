@@ -134,8 +134,9 @@ namespace Object3d
             if (timer.Test() && !dontReset)
             {
                 timer.Reset();
+                int cycle = currentCycle;
                 StartAnimation(aniPlayer);
-                currentCycle++;
+                currentCycle = cycle + 1;
             }
 
             aniPos = timer.Timer;
@@ -153,7 +154,7 @@ namespace Object3d
 
         public override bool AnimationStarted()
         {
-            if (cycles != 0 || aniPos != 0)
+            if (currentCycle != 0 || aniPos != 0)
             {
                 return true;
             }
