@@ -105,7 +105,7 @@ namespace Object3d
 
         public virtual void RunAnimation(ModelBoneCollection bones, AnimationPlayer aniPlayer, Matrix[] bindPos)
         {
-            aniPos = (aniPos + 0.2) % (Math.PI * 2);
+            aniPos = aniPos + 0.2;
             if (aniPos >= cycleLength)
             {
                 currentCycle += 1;
@@ -232,7 +232,7 @@ namespace Object3d
             currentCycle = 0;
             aniPos = 0;
             eventLaunched = false;
-            for (int r = 0; r < aniPlayer.boneTransforms.Length; r++)
+            for (int r = 0; startPos != null && r < aniPlayer.boneTransforms.Length; r++)
             {
                 aniPlayer.boneTransforms[r] = startPos[r];
             }
