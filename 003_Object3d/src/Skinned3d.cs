@@ -266,7 +266,8 @@ namespace Object3d
             animationPlayer = new AnimationPlayer(skinningData);
             bindPlayer = new AnimationPlayer(skinningData);
             // Tries to start a "Walk" clip; RunClip swallows its own errors, so a model without
-            // one leaves clip as it was.
+            // one leaves clip null.
+            clip = null;
             if (skinningData.AnimationClips != null)
             {
                 try
@@ -290,8 +291,8 @@ namespace Object3d
             skinningData.BindPose.CopyTo(animationPlayer.boneTransforms, 0);
             skinningData.BindPose.CopyTo(bindPlayer.boneTransforms, 0);
             currentAnimation = 0;
-            // Appended, not replaced, so repeated SkinModel calls lengthen the list while
-            // currentAnimation stays 0.
+            // The list is rebuilt from this model's bind pose, so currentAnimation 0 matches it.
+            skinAnimations.Clear();
             skinAnimations.Add(new SkinAnimation(bindPosMatrix));
 
             foreach (ModelMesh mesh in myModel.Meshes)
@@ -313,7 +314,7 @@ namespace Object3d
             try
             {
                 // startBone is the bone after "Rig"; if that lookup throws, the first bone whose
-                // name contains "Master" is used, and startBone keeps its previous value when none
+                // name contains "Master" is used, and the later fallbacks are tried when none
                 // matches.
                 startBone = myModel.Bones["Rig"].Index + 1;
             }
@@ -321,19 +322,23 @@ namespace Object3d
             {
                 try
                 {
+                    bool found = false;
                     for (int i = 0; i < myModel.Bones.Count; i++)
                     {
                         if (myModel.Bones[i].Name.Contains("Master"))
                         {
                             startBone = myModel.Bones[i].Index;
+                            found = true;
                             break;
                         }
                     }
+                    if (!found)
+                        throw new InvalidOperationException("No Master bone.");
                 }
                 catch
                 {
-                    // Reached only if the Master search itself throws; LowerTorso, Handle and
-                    // finally index 3 are then tried in turn.
+                    // Reached when the Master search throws or finds no match; LowerTorso, Handle
+                    // and finally index 3 are then tried in turn.
                     try
                     {
                         startBone = myModel.Bones["LowerTorso"].Index;
