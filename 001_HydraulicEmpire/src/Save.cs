@@ -732,7 +732,7 @@ namespace Hydraulic_Empire
             }
             catch
             {
-
+                loadingID = false;
             }
         }
         /// <summary>
@@ -754,32 +754,38 @@ namespace Hydraulic_Empire
         /// </summary>
         public void UserResponse(IAsyncResult ascb)
         {
-            Boolean hasError = false;
-            String message = "";
-            XDocument resultXML = Globals.mcIo.ReadAsyncXML(ascb);
-            if (resultXML != null)
+            try
             {
-                List<XElement> elements = (from t in resultXML.Descendants("Root")
-                                           select t).ToList();
-                if (Convert.ToInt32(elements[0].Element("id").Value, Globals.culture) > 0)
+                Boolean hasError = false;
+                String message = "";
+                XDocument resultXML = Globals.mcIo.ReadAsyncXML(ascb);
+                if (resultXML != null)
                 {
-                    message = "User ID successfully generated!";
-                    userId = Convert.ToInt32(elements[0].Element("id").Value, Globals.culture);
-                    this.saveFile.Element("Root").Add(new XElement("userId", userId));
-                    HandleSaveFormates(this.saveFile);
+                    List<XElement> elements = (from t in resultXML.Descendants("Root")
+                                               select t).ToList();
+                    if (Convert.ToInt32(elements[0].Element("id").Value, Globals.culture) > 0)
+                    {
+                        message = "User ID successfully generated!";
+                        userId = Convert.ToInt32(elements[0].Element("id").Value, Globals.culture);
+                        this.saveFile.Element("Root").Add(new XElement("userId", userId));
+                        HandleSaveFormates(this.saveFile);
+                    }
+                    if (elements.Count == 0)
+                    {
+                        hasError = true;
+                        message = "ID could not be generated.";
+                    }
                 }
-                if (elements.Count == 0)
+                else
                 {
                     hasError = true;
-                    message = "ID could not be generated.";
+                    message = "Could not connect to database check your connection and try again.";
                 }
             }
-            else
+            finally
             {
-                hasError = true;
-                message = "Could not connect to database check your connection and try again.";
+                loadingID = false;
             }
-            loadingID = false;
         }
         /// <summary>
         /// Adds the cost of levels 1, 2, 3 and so on until the running total exceeds exp, capping
