@@ -65,7 +65,7 @@ namespace Hydraulic_Empire
         {
             if (Globals.newKeyboard.IsKeyDown(Keys.Escape) && !Globals.oldKeyboard.IsKeyDown(Keys.Escape))
             {
-                Globals.GameState = 0;
+                Return();
             }
             decMusic.Update(Vector2.Zero);
             incMusic.Update(Vector2.Zero);
