@@ -55,7 +55,7 @@ namespace Hydraulic_Empire
                     float dist = Globals.GetDistance(new Vector2(pos.X, pos.Y), new Vector2(mobs[i].Pos.X, mobs[i].Pos.Y));
                     if (dist < range)
                     {
-                        mobs[i].TakeDamage(((dist / range) * .6f + .25f) * damage, 0, 1);
+                        mobs[i].TakeDamage(((1 - dist / range) * .6f + .25f) * damage, 0, 1);
                     }
                 }
             }

@@ -183,7 +183,7 @@ namespace Hydraulic_Empire
                     dirAngle = Math.Abs(mobAngle - dirAngle);
                     if (Globals.GetDistance(new Vector2(pos.X, pos.Y), new Vector2(mobs[i].Pos.X, mobs[i].Pos.Y)) < range && coneWidth >= dirAngle && !mobs[i].Dead && (!mobs[i].Flying || mobs[i].netted))
                     {
-                        float percent = (dirAngle / coneWidth * .55f + .45f);
+                        float percent = ((1 - dirAngle / coneWidth) * .55f + .45f);
                         DoDamage(mobs, mobs[i], percent);
                     }
                 }
