@@ -134,7 +134,7 @@ namespace Hydraulic_Empire
         {
             // Reads target with no null check, so it must be called only while a target is set. A
             // target is dropped when inactive, dead, beyond range, or flying without being netted.
-            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range || (target.Flying && !target.netted))
+            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range * rangeModifier || (target.Flying && !target.netted))
                 target = null;
         }
         public override void CheckRotAndFire(List<Mob> mobs)//fires when the turret is turned close enough to the target

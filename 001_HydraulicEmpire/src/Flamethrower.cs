@@ -161,7 +161,7 @@ namespace Hydraulic_Empire
             // Drops the target when it is inactive, dead, beyond range, or flying without being
             // netted. Keep this in step with TargetHelper, so the tower never picks a target it
             // would drop at once.
-            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range || (target.Flying && !target.netted))
+            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range * rangeModifier || (target.Flying && !target.netted))
             {
                 target = null;
             }

@@ -148,7 +148,7 @@ namespace Hydraulic_Empire
         {
             // A target is dropped when it is inactive, dead, farther than range in 3D, or flying
             // without a net; TargetHelper applies the same flying rule.
-            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range || (target.Flying && target.netted == false))
+            if (!target.Active || target.Dead || Globals3d.Distance3d(pos, target.Pos) > range * rangeModifier || (target.Flying && target.netted == false))
             {
                 target = null;
             }
