@@ -39,6 +39,7 @@ namespace Hydraulic_Empire
                     {
                         active = true;
                     }
+                    break;
                 }
             }
         }
