@@ -297,6 +297,11 @@ namespace Hydraulic_Empire
                         Recycler assignee = (Recycler)assignment;
                         assignee.tinkerSlot = null;
                     }
+                    else if (assignment.GetType().ToString() == "Hydraulic_Empire.ShifterPlatform")
+                    {
+                        ShifterPlatform assignee = (ShifterPlatform)assignment;
+                        assignee.seats.Remove(this);
+                    }
                     pos = new Vector3(pos.X, pos.Y, .01f);
                     assignment.RemoveBuff("SwarmieZoomBuff");
                     assignment = null;
