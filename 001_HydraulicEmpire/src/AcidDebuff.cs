@@ -25,6 +25,7 @@ namespace Hydraulic_Empire
         private int bubbleTimerBase;
 
         private Vector3 colorChange;
+        private Vector3 colorLost;
 
         private McTimer tickTimer;
         private McTimer bubbleTimer;
@@ -95,10 +96,12 @@ namespace Hydraulic_Empire
 
             // Red and blue are scaled by 0.51 while green and alpha stay as they are, which gives
             // a green tint. For example, white becomes (130, 255, 130).
+            Color before = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X),
                                            (int)(target.FilterColor.G * colorChange.Y),
                                            (int)(target.FilterColor.B * colorChange.Z),
                                            (int)(target.FilterColor.A));
+            colorLost = new Vector3(before.R - target.FilterColor.R, before.G - target.FilterColor.G, before.B - target.FilterColor.B);
             
             
             base.Apply();
@@ -108,13 +111,12 @@ namespace Hydraulic_Empire
         {            
                 Mob t = (Mob)target;
 
-                // Dividing by the same factors reverses Apply. The integer casts can leave a
-                // channel slightly off.
+                // Dividing by the same change and adding back the colour Apply took reverses Apply.
                 target.SpeedMod /= change;
 
-                target.FilterColor = new Color((int)(target.FilterColor.R / colorChange.X),
-                                               (int)(target.FilterColor.G / colorChange.Y),
-                                               (int)(target.FilterColor.B / colorChange.Z),
+                target.FilterColor = new Color((int)(target.FilterColor.R + colorLost.X),
+                                               (int)(target.FilterColor.G + colorLost.Y),
+                                               (int)(target.FilterColor.B + colorLost.Z),
                                                (int)(target.FilterColor.A));
             base.Remove();
         }//end of remove

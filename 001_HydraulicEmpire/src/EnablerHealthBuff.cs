@@ -1,7 +1,7 @@
 /*
  * Raises a mob's health and maximum health by the same factor and tints it orange for a
- * level-based time. Remove divides by the same factors Apply multiplied by, and Update marks the
- * buff done when its timer runs out.
+ * level-based time. Remove divides by the same factor Apply multiplied by and adds back the colour
+ * Apply took, and Update marks the buff done when its timer runs out.
  */
 using System.Collections.Generic;
 
@@ -20,6 +20,7 @@ namespace Hydraulic_Empire
     {
         float level;
         Vector3 colorChange;
+        Vector3 colorLost;
         McTimer tickTimer, bubbleTimer;
 
         /// <summary>
@@ -51,7 +52,9 @@ namespace Hydraulic_Empire
             target.HealthMod = target.HealthMod * change;
             target.MaxHealthMod = target.MaxHealthMod * change;
             // A white mob becomes (255, 173, 86) as green and blue are scaled down.
+            Color before = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y), (int)(target.FilterColor.B * colorChange.Z), (int)target.FilterColor.A);
+            colorLost = new Vector3(before.R - target.FilterColor.R, before.G - target.FilterColor.G, before.B - target.FilterColor.B);
             base.Apply();
         }
 
@@ -61,7 +64,7 @@ namespace Hydraulic_Empire
             
             target.HealthMod = target.HealthMod / change;
             target.MaxHealthMod = target.MaxHealthMod / change;
-            target.FilterColor = new Color((int)(target.FilterColor.R / colorChange.X), (int)(target.FilterColor.G / colorChange.Y), (int)(target.FilterColor.B / colorChange.Z), (int)target.FilterColor.A);
+            target.FilterColor = new Color((int)(target.FilterColor.R + colorLost.X), (int)(target.FilterColor.G + colorLost.Y), (int)(target.FilterColor.B + colorLost.Z), (int)target.FilterColor.A);
             base.Remove();
         }
     }

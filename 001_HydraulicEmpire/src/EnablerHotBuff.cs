@@ -19,6 +19,7 @@ namespace Hydraulic_Empire
 
         float damage;
         Vector3 colorChange;
+        Vector3 colorLost;
         McTimer tickTimer;
         McTimer bubbleTimer;
 
@@ -61,10 +62,12 @@ namespace Hydraulic_Empire
         {
             Mob mob = (Mob)target;
             target.SpeedMod *= change;
+            Color before = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), 
                                         (int)(target.FilterColor.G * colorChange.Y), 
                                         (int)(target.FilterColor.B * colorChange.Z), 
                                         (int)target.FilterColor.A);
+            colorLost = new Vector3(before.R - target.FilterColor.R, before.G - target.FilterColor.G, before.B - target.FilterColor.B);
 
             base.Apply();
         }
@@ -73,9 +76,9 @@ namespace Hydraulic_Empire
         {
             Mob mob = (Mob)target;
             target.SpeedMod /= change;
-            target.FilterColor = new Color((int)(target.FilterColor.R / colorChange.X), 
-                                        (int)(target.FilterColor.G / colorChange.Y), 
-                                        (int)(target.FilterColor.B / colorChange.Z), 
+            target.FilterColor = new Color((int)(target.FilterColor.R + colorLost.X), 
+                                        (int)(target.FilterColor.G + colorLost.Y), 
+                                        (int)(target.FilterColor.B + colorLost.Z), 
                                         (int)target.FilterColor.A);
 
             base.Remove();

@@ -1,7 +1,7 @@
 /*
  * Speeds up a mob and tints it bluish for a level-based time. Apply multiplies SpeedMod by change
- * and each colour channel by colorChange, Remove divides by the same factors, and Update marks the
- * buff done when its timer runs out.
+ * and each colour channel by colorChange, Remove divides by the same change and adds back the colour
+ * Apply took, and Update marks the buff done when its timer runs out.
  */
 using System.Collections.Generic;
 
@@ -20,6 +20,7 @@ namespace Hydraulic_Empire
     {
         float level;
         Vector3 colorChange;
+        Vector3 colorLost;
         McTimer tickTimer, bubbleTimer;
 
         /// <summary>
@@ -50,7 +51,9 @@ namespace Hydraulic_Empire
             target.SpeedMod = target.SpeedMod * change;
             // A white mob becomes (104, 168, 255): red and green are scaled down, while blue and
             // alpha are kept.
+            Color before = target.FilterColor;
             target.FilterColor = new Color((int)(target.FilterColor.R * colorChange.X), (int)(target.FilterColor.G * colorChange.Y), (int)(target.FilterColor.B * colorChange.Z), (int)target.FilterColor.A);
+            colorLost = new Vector3(before.R - target.FilterColor.R, before.G - target.FilterColor.G, before.B - target.FilterColor.B);
             base.Apply();
         }
 
@@ -59,7 +62,7 @@ namespace Hydraulic_Empire
             Mob mob = (Mob)target;
             
             target.SpeedMod = target.SpeedMod / change;
-            target.FilterColor = new Color((int)(target.FilterColor.R / colorChange.X), (int)(target.FilterColor.G / colorChange.Y), (int)(target.FilterColor.B / colorChange.Z), (int)target.FilterColor.A);
+            target.FilterColor = new Color((int)(target.FilterColor.R + colorLost.X), (int)(target.FilterColor.G + colorLost.Y), (int)(target.FilterColor.B + colorLost.Z), (int)target.FilterColor.A);
             base.Remove();
         }
     }
