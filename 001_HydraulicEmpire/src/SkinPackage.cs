@@ -220,21 +220,12 @@ namespace Hydraulic_Empire
                 {
                     // All passes are applied first and the draw happens once afterwards, so the
                     // draw uses the state of the last applied pass. An exception from Apply is
-                    // discarded.
-                    try
-                    {
-                        effect.CurrentTechnique.Passes[j].Apply();
-                    }
-                    catch { }
+                    // passed on.
+                    effect.CurrentTechnique.Passes[j].Apply();
                 }
-                // An exception from the draw call is discarded, so that mesh is skipped and the
-                // loop continues with the next one.
-                try
-                {
-                    Globals3d.graphicsDevice.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0,
-                            meshpart.NumVertices, meshpart.StartIndex, meshpart.PrimitiveCount);
-                }
-                catch { }             
+                // An exception from the draw call is passed on to the caller.
+                Globals3d.graphicsDevice.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0,
+                        meshpart.NumVertices, meshpart.StartIndex, meshpart.PrimitiveCount);
             }
         }
     }

@@ -199,20 +199,11 @@ namespace Hydraulic_Empire
 
                 for (int i = 0; i < effect.CurrentTechnique.Passes.Count; i++)
                 {
-                    try
-                    {
-                        effect.CurrentTechnique.Passes[i].Apply();
-
-                    }
-                    catch { }
+                    effect.CurrentTechnique.Passes[i].Apply();
                 }
 
 
-                try
-                {
-                    Globals3d.graphicsDevice.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, part.NumVertices, part.StartIndex, part.PrimitiveCount);
-                }
-                catch { }
+                Globals3d.graphicsDevice.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, part.NumVertices, part.StartIndex, part.PrimitiveCount);
             }
         }
     }
