@@ -135,9 +135,9 @@ namespace Object3d
 
                 ReturnRot = new Vector3(ITEM.Rot.X, ITEM.Rot.Y, ITEM.Rot.Z + turnRot);
                 ITEM.totalRot = difference;
-                if (ITEM.Rot.Z > 6.28f || ITEM.Rot.Z < -6.28f)
+                if (ReturnRot.Z > 6.28f || ReturnRot.Z < -6.28f)
                 {
-                    ReturnRot = new Vector3(ITEM.Rot.X, ITEM.Rot.Y, ITEM.Rot.Z - 6.28f * ITEM.Rot.Z / Math.Abs(ITEM.Rot.Z));
+                    ReturnRot = new Vector3(ReturnRot.X, ReturnRot.Y, ReturnRot.Z - 6.28f * ReturnRot.Z / Math.Abs(ReturnRot.Z));
                 }
             }
             return ReturnRot;
