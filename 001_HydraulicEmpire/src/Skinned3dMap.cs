@@ -246,6 +246,7 @@ namespace Hydraulic_Empire
             skinningData.BindPose.CopyTo(animationPlayer.boneTransforms, 0);
             skinningData.BindPose.CopyTo(bindPlayer.boneTransforms, 0);
             currentAnimation = 0;
+            skinAnimations.Clear();
             skinAnimations.Add(new SkinAnimation(bindPosMatrix));
             try
             {

@@ -220,7 +220,7 @@ namespace Object3d
 
         public virtual bool AnimationStarted()
         {
-            if (cycles != 0 || aniPos != 0)
+            if (currentCycle != 0 || aniPos != 0)
             {
                 return true;
             }
