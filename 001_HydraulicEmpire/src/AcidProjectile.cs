@@ -53,6 +53,8 @@ namespace Hydraulic_Empire
                     if (Globals.soundLimiter.AddSoundIfNoOther("AcidRain", (int)hitSound.Duration.TotalMilliseconds))
                     {
                         GameGlobals.soundSpawns++;
+                        if (hitSoundInstance != null)
+                            hitSoundInstance.Dispose();
                         hitSoundInstance = hitSound.CreateInstance();
                         hitSoundInstance.Volume = Globals.volumeSound * 0.4f;
                         hitSoundInstance.Play();
