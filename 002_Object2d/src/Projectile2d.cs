@@ -47,7 +47,7 @@ namespace Object2d
             set
             {
                 float velocity = (float)Math.Sqrt(Math.Pow(value.X, 2) + Math.Pow(value.Y, 2));
-                vel = new Vector2((value.X / (Math.Abs(value.Y) + Math.Abs(value.X))) * speed * velocity, (value.Y / (Math.Abs(value.Y) + Math.Abs(value.X))) * speed * velocity);
+                vel = velocity == 0 ? Vector2.Zero : new Vector2((value.X / (Math.Abs(value.Y) + Math.Abs(value.X))) * speed * velocity, (value.Y / (Math.Abs(value.Y) + Math.Abs(value.X))) * speed * velocity);
             }
         }
 
