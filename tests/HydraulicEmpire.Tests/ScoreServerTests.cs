@@ -1,5 +1,8 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Hydraulic_Empire;
@@ -51,6 +54,42 @@ namespace HydraulicEmpire.Tests
                 G.Wait(() => stale.userId != 4242 && (int?)G.Stored(32)?.Root.Element("userId") == stale.userId);
                 Assert.Equal("reissued", (string)Server().Elements("User").Single(u => (int)u.Attribute("id") == stale.userId).Attribute("type"));
             });
+        }
+
+        [Fact]
+        public void ANewSaveStillLoadsWhenTheServerAnswersWithoutAUserId()
+        {
+            // A server that answers every request with an empty Root.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                    using (TcpClient client = await listener.AcceptTcpClientAsync())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        string request = "";
+                        byte[] buffer = new byte[4096];
+                        while (!request.Contains("\r\n\r\n") || request.Length - request.IndexOf("\r\n\r\n") - 4
+                               < int.Parse(request.Split("\r\n").FirstOrDefault(h => h.StartsWith("Content-Length:"))?.Substring(15) ?? "0"))
+                            request += Encoding.ASCII.GetString(buffer, 0, await stream.ReadAsync(buffer));
+                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 7\r\nConnection: close\r\n\r\n<Root/>");
+                        await stream.WriteAsync(answer);
+                    }
+            });
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                Task<Save> load = Task.Run(() => new Save(33));
+                Assert.True(load.Wait(TimeSpan.FromSeconds(30)), "the save still waits for a user id");
+                Assert.Equal(0, load.Result.userId);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                listener.Stop();
+            }
         }
 
         [Fact]
