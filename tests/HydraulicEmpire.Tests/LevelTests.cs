@@ -38,7 +38,7 @@ namespace HydraulicEmpire.Tests
         [Fact]
         public void ALevelStartsWithItsGridStartTowerChosenTowersAbilitiesWavesKeeperAndScrap()
         {
-            OnSave(SaveRoot(more: Improvement(1, 1, 1, "1", "StartingScrapImprovement", 0)), () =>
+            OnSave(SaveRoot(more: new[] { Improvement(1, 1, 1, "1", "StartingScrapImprovement", 0), Improvement(2, 2, 1, "1", "RangeImprovement", 0) }), () =>
             {
                 Level level = Enter(5, 2, "3", "1");
                 XElement file = XDocument.Load("XML/Levels/5.xml").Descendants("Level").Single();
@@ -47,10 +47,15 @@ namespace HydraulicEmpire.Tests
                 GridObject start = Assert.Single(Get<List<GridObject>>(level, "towers"));
                 Assert.Same(start, grid.GetGridLocation(new Vector2(2, 5)).OccupiedBy);
                 Assert.IsType<GatlingGun>(start);
+                // The city's range improvement, level 1: 1 % more range, the same damage.
+                Assert.Equal((1.01f, 1f), (((Tower)start).RangeModifier, ((Tower)start).DamageModifier));
                 Assert.Equal(new[] { "PressureCannon", "GatlingGun" }, Get<List<TowerButton>>(level, "towerButtons").Select(b => Get<object>(b, "objectHolder")));
                 Assert.Equal(4, Get<List<PurchaseButton>>(level, "abilityButtons").Count);
                 Assert.Equal(file.Elements("Wave").Count(), Get<List<Wave>>(level, "waves").Count);
                 Assert.InRange(Vector3.Distance(new Vector3(6, -15.588f, 0), Get<Builder>(level, "builder").Pos), 0, 0.1f);
+                // A point in hex (0, 0) below the level of its centre, between two hexes of row 1.
+                Vector3 upper = grid.GetWorldPos(new Vector2(0, 0)), left = grid.GetWorldPos(new Vector2(0, 1)), right = grid.GetWorldPos(new Vector2(1, 1));
+                Assert.Equal(new Vector2(0, 0), grid.GetGridPos(new Vector3((left.X + right.X) / 2, left.Y + 0.45f * (upper.Y - left.Y), 0)));
                 // 200 scrap and 2 % from the city's starting-scrap improvement.
                 Assert.Equal((204f, 10, 2), (level.Scrap, Get<int>(level, "lives"), Get<int>(level, "difficulty")));
             });
@@ -162,6 +167,27 @@ namespace HydraulicEmpire.Tests
                 Assert.Equal(scrap - 45 + 74, level.Scrap);
                 Assert.Empty(Get<List<GridObject>>(level, "towers"));
                 Assert.True(Get<HexGrid>(level, "grid").IsLocationEmpty(new Vector2(2, 5)));
+            });
+        }
+
+        [Fact]
+        public void TheKeepersBombAndTheBombLaunchersShellHurtTheMobsNearestTheBlastMost()
+        {
+            OnSave(SaveRoot(), () =>
+            {
+                Enter();
+                foreach (Func<Mob, Projectile> blast in new Func<Mob, Projectile>[] {
+                    hit => new BombStationary(Vector3.Zero, 20, 10, 1, null),
+                    hit => new Bomb(Vector3.Zero, hit, 20, 10, 1, null) })
+                {
+                    List<Mob> mobs = new[] { 0f, 1, 8 }.Select(x => (Mob)new Grunt(new Vector3(x, 0, 0), 1, 1, null, null, null, null)).ToList();
+                    Projectile bomb = blast(mobs[0]);
+                    if (bomb is BombStationary placed)
+                        placed.DoDamage(mobs, mobs[0]);
+                    else
+                        bomb.DoDamage(mobs);
+                    Assert.True(mobs[1].Health < mobs[2].Health, bomb.GetType().Name + ": the mob beside the blast lost less than the one at its edge");
+                }
             });
         }
 
