@@ -9,7 +9,7 @@ using Path = System.IO.Path;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Issue 3: the achievement flags a level keeps and Save reads when it ends.</summary>
+    /// <summary>The achievement flags a level keeps and Save reads when it ends.</summary>
     [Collection("Game")]
     public class AchievementTests
     {

@@ -11,7 +11,7 @@ using static HydraulicEmpire.Tests.GameFixture;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Jobs 25 and 33-37: the city, its factory and the keeper's talent tree, paid with cores and points.</summary>
+    /// <summary>The city, its factory and the keeper's talent tree, paid with cores and points.</summary>
     [Collection("Game")]
     public class CityTests : ScreenTests
     {

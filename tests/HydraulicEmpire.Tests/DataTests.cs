@@ -12,7 +12,7 @@ using Path = System.IO.Path;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Issue 5: settings, the save, the level grid and the level's waves.</summary>
+    /// <summary>Settings, the save, the level grid and the level's waves.</summary>
     [Collection("Game")]
     public class DataTests
     {

@@ -11,7 +11,7 @@ using static HydraulicEmpire.Tests.GameFixture;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Jobs 38-53: a level as GamePlay builds it, played through its own Update.</summary>
+    /// <summary>A level as GamePlay builds it, played through its own Update.</summary>
     [Collection("Game")]
     public class LevelTests : ScreenTests
     {

@@ -12,7 +12,7 @@ using static HydraulicEmpire.Tests.GameFixture;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Jobs 5-18: the main menu's buttons, the options and the credits.</summary>
+    /// <summary>The main menu's buttons, the options and the credits.</summary>
     [Collection("Game")]
     public class MenuTests : ScreenTests
     {

@@ -12,7 +12,7 @@ using static HydraulicEmpire.Tests.GameFixture;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Jobs 4 and 19-32: Play, the story, the world map and its level panel.</summary>
+    /// <summary>Play, the story, the world map and its level panel.</summary>
     [Collection("Game")]
     public class PlayTests : ScreenTests
     {

@@ -12,7 +12,7 @@ using static HydraulicEmpire.Tests.GameFixture;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Issue 6: the game's requests to the score server, answered by the stand-in.</summary>
+    /// <summary>The game's requests to the score server, answered by the stand-in.</summary>
     [Collection("Game")]
     public class ScoreServerTests
     {

@@ -11,7 +11,7 @@ using static HydraulicEmpire.Tests.GameFixture;
 
 namespace HydraulicEmpire.Tests
 {
-    /// <summary>Issue 4: the game starts to its main menu, and the content it loads works.</summary>
+    /// <summary>The game starts to its main menu, and the content it loads works.</summary>
     [Collection("Game")]
     public class StartTests
     {
