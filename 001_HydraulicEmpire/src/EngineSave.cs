@@ -385,7 +385,7 @@ namespace Hydraulic_Empire
         {
             XDocument XDocResponse;
             XDocResponse = Globals.mcIo.ReadAsyncXML(ascb);
-            bool njet = false;
+            bool hasError = false;
             string toPrint = "";
             if (XDocResponse != null)
             {
@@ -398,14 +398,14 @@ namespace Hydraulic_Empire
                 }
                 if (query.Count == 0)
                 {
-                    njet = true;
+                    hasError = true;
 
                     toPrint = "No Scores available for this game.";
                 }
             }
             else
             {
-                njet = true;
+                hasError = true;
 
                 toPrint = "Could not connect to database check your connection and try again.";
             }
@@ -446,7 +446,7 @@ namespace Hydraulic_Empire
             {
                 XDocument XDocResponse;
                 XDocResponse = Globals.mcIo.ReadAsyncXML(ascb);
-                bool njet = false;
+                bool hasError = false;
                 string toPrint = "";
                 if (XDocResponse != null)
                 {
@@ -462,14 +462,14 @@ namespace Hydraulic_Empire
                     }
                     if (query.Count == 0)
                     {
-                        njet = true;
+                        hasError = true;
 
                         toPrint = "ID could not be generated.";
                     }
                 }
                 else
                 {
-                    njet = true;
+                    hasError = true;
 
                     toPrint = "Could not connect to database check your connection and try again.";
                 }
