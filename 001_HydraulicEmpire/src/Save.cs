@@ -270,18 +270,18 @@ namespace Hydraulic_Empire
 
                 for (int x = 0; x < elements.Count; x++)
                 {
-                    string classme = elements[x].Element("class").Value;
+                    string className = elements[x].Element("class").Value;
                     // Class names starting with Builder get Keeper in front of the same suffix
                     // before the lookup, e.g. BuilderX becomes KeeperX.
-                    if (classme.Substring(0, 7) == "Builder")
+                    if (className.Substring(0, 7) == "Builder")
                     {
-                        classme = "Keeper" + classme.Substring(7);
+                        className = "Keeper" + className.Substring(7);
                     }
                     // throwOnError is true, so an unknown class name raises an exception and stops
                     // the load.
-                    System.Type classha = System.Type.GetType("Hydraulic_Empire." + classme, true);
+                    System.Type classType = System.Type.GetType("Hydraulic_Empire." + className, true);
 
-                    improvements.Add((Improvement)System.Activator.CreateInstance(classha,
+                    improvements.Add((Improvement)System.Activator.CreateInstance(classType,
                         new Microsoft.Xna.Framework.Vector2(Convert.ToInt32(elements[x].Element("GridPos").Element("x").Value, Globals.culture), Convert.ToInt32(elements[x].Element("GridPos").Element("y").Value, Globals.culture)),
                                                                                 elements[x].Attribute("id").Value,
                                                                                 elements[x].Element("parent").Value,
