@@ -64,8 +64,8 @@ namespace Hydraulic_Empire
                     DIST = Globals.GetDistance(new Vector2(pos.X, pos.Y), new Vector2(mobs[i].Pos.X, mobs[i].Pos.Y));
                     if (DIST < range)
                     {
-                        float POINTINGSCALEER = 1f - DIST / range;
-                        float TEMPDAMAGE = POINTINGSCALEER * 0.62f + 0.22f;
+                        float CLOSENESS = 1f - DIST / range;
+                        float TEMPDAMAGE = CLOSENESS * 0.62f + 0.22f;
                         TEMPDAMAGE *= damage;
                         mobs[i].TakeDamage(TEMPDAMAGE, 0, 0);
                         if (!mobs[i].CheckForBuff("SludgeDebuff"))
