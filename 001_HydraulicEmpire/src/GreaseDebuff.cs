@@ -14,7 +14,7 @@ namespace Hydraulic_Empire
     {
         private float level;
         private Vector3 colorChange;
-        private Vector3 colorTaken;
+        private Vector3 colorLost;
         private McTimer tickTimer;
         private McTimer bubbleTimer;
 
@@ -45,10 +45,10 @@ namespace Hydraulic_Empire
             Mob _mob = (Mob)target;
 
             target.SpeedMod = target.SpeedMod * change;
-            Color _before = target.FilterColor;
-            Color _after = new Color((int)(_before.R * colorChange.X), (int)(_before.G * colorChange.Y), (int)(_before.B * colorChange.Z), (int)_before.A);
-            colorTaken = new Vector3(_before.R - _after.R, _before.G - _after.G, _before.B - _after.B);
-            target.FilterColor = _after;
+            Color before = target.FilterColor;
+            Color after = new Color((int)(before.R * colorChange.X), (int)(before.G * colorChange.Y), (int)(before.B * colorChange.Z), (int)before.A);
+            colorLost = new Vector3(before.R - after.R, before.G - after.G, before.B - after.B);
+            target.FilterColor = after;
 
             base.Apply();
         }
@@ -57,7 +57,7 @@ namespace Hydraulic_Empire
             Mob _mob = (Mob)target;
 
             target.SpeedMod = target.SpeedMod / change;
-            target.FilterColor = new Color(target.FilterColor.R + (int)colorTaken.X, target.FilterColor.G + (int)colorTaken.Y, target.FilterColor.B + (int)colorTaken.Z, (int)target.FilterColor.A);
+            target.FilterColor = new Color(target.FilterColor.R + (int)colorLost.X, target.FilterColor.G + (int)colorLost.Y, target.FilterColor.B + (int)colorLost.Z, (int)target.FilterColor.A);
             base.Remove();
         }
     }
