@@ -192,7 +192,7 @@ namespace Hydraulic_Empire
                     optionList[0].ObjectHolder = UPGRADECOST;
                     optionList[0].price = UPGRADECOST;
                 }
-                optionList[1].ObjectHolder = (int)((((20 + target.level * 20) - (20 * target.level))) * .71f);
+                optionList[1].ObjectHolder = (int)(20 * .71f);
                 if (target.level == 3)
                 {
                     optionList[0].toolTip = new ToolTip("Fully Upgraded.");
