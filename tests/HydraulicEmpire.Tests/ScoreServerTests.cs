@@ -57,7 +57,7 @@ namespace HydraulicEmpire.Tests
         }
 
         [Fact]
-        public void ANewSaveStillLoadsWhenTheServerAnswersWithoutAUserId()
+        public async Task ANewSaveStillLoadsWhenTheServerAnswersWithoutAUserId()
         {
             // A server that answers every request with an empty Root.
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -82,8 +82,8 @@ namespace HydraulicEmpire.Tests
             try
             {
                 Task<Save> load = Task.Run(() => new Save(33));
-                Assert.True(load.Wait(TimeSpan.FromSeconds(30)), "the save still waits for a user id");
-                Assert.Equal(0, load.Result.userId);
+                Assert.True(await Task.WhenAny(load, Task.Delay(TimeSpan.FromSeconds(30))) == load, "the save still waits for a user id");
+                Assert.Equal(0, (await load).userId);
             }
             finally
             {
