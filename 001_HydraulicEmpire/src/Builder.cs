@@ -1137,7 +1137,7 @@ namespace Hydraulic_Empire
         }
         /// <summary>
         /// Returns immediately. The route is computed on repathBuilder, and pathNodes and MoveTo
-        /// are replaced when it completes.
+        /// are replaced when it completes, unless moveTo has left the target meanwhile.
         /// </summary>
         public virtual void Repath(Vector2 TARGET)
         {
@@ -1291,12 +1291,20 @@ namespace Hydraulic_Empire
                 (route).RemoveAt(0);
                 // The route always holds at least two points at this stage, because nodes are only
                 // dropped while a later one remains. After removing the start, MoveTo takes the
-                // first remaining node and the rest are left to be followed.
-                pathNodes.Clear();
-                pathNodes = (route);
+                // first remaining node and the rest are left to be followed. Level updates the
+                // builder under the same lock, and a route whose target moveTo no longer holds (the
+                // builder was stopped or sent elsewhere meanwhile) is dropped.
+                lock (this)
+                {
+                    if (moveTo.X == target.X && moveTo.Y == target.Y)
+                    {
+                        pathNodes.Clear();
+                        pathNodes = (route);
 
-                MoveTo = pathNodes[0];
-                pathNodes.RemoveAt(0);
+                        MoveTo = pathNodes[0];
+                        pathNodes.RemoveAt(0);
+                    }
+                }
                 #endregion
             }
             #endregion

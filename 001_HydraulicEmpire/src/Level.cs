@@ -640,7 +640,8 @@ namespace Hydraulic_Empire
                     }
 
                     #region Builder
-                    builder.Update(grid, mobs, towers, towersToConstruct, isPaused);
+                    lock (builder)
+                        builder.Update(grid, mobs, towers, towersToConstruct, isPaused);
                     #endregion
 
                     #region Projectiles
@@ -660,7 +661,8 @@ namespace Hydraulic_Empire
                     somethingIsAlive = false;
                     for (int i = 0; i < mobs.Count; i++)
                     {
-                        mobs[i].Update(grid, mobs, towers);
+                        lock (mobs)
+                            mobs[i].Update(grid, mobs, towers);
                         if (mobs[i].Dead == false)
                         {
                             somethingIsAlive = true;
@@ -974,7 +976,8 @@ namespace Hydraulic_Empire
 
                               
 
-                                builder.MoveTo = pos;
+                                lock (builder)
+                                    builder.MoveTo = pos;
                                 builder.actions.Clear();
                                 builder.AddAction(new UnitAction("MoveToLocation", 1));
 

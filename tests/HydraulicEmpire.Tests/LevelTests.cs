@@ -224,6 +224,12 @@ namespace HydraulicEmpire.Tests
                 keeper.AddAction(new UnitAction("MoveToLocation", 1));
                 keeper.Repath(new Vector2(to.X, to.Y));
                 G.Frames(() => Vector2.Distance(new Vector2(keeper.Pos.X, keeper.Pos.Y), new Vector2(to.X, to.Y)) < 1, 900);
+
+                // A route that lands after the keeper was stopped, here by building, is dropped.
+                Vector3 before = Get<HexGrid>(level, "grid").GetWorldPos(new Vector2(2, 2));
+                keeper.RunBuildAnimation();
+                keeper.RepathRunThread(new Vector2(before.X, before.Y));
+                Assert.Equal(keeper.Pos, keeper.MoveTo);
             });
         }
 
