@@ -55,7 +55,8 @@ namespace Hydraulic_Empire
                 loadFlag = true;
 
             }
-            scrollBox.Update(offset);
+            lock (scores)
+                scrollBox.Update(offset);
             if (scrollBox.scrollBar.loadMore == true)//load more
             {
                 scrollBox.scrollBar.loadMore = false;
@@ -84,11 +85,14 @@ namespace Hydraulic_Empire
         }
         public void reloadScores()
         {
-            LoadRange = 0;
-            scrollBox.scrollBar.noMoreToLoad = false;
+            lock (scores)
+            {
+                LoadRange = 0;
+                scrollBox.scrollBar.noMoreToLoad = false;
 
-            scores.Clear();
-            scrollBox.Entries.Clear();
+                scores.Clear();
+                scrollBox.Entries.Clear();
+            }
             StartGetScores();
 
         }
@@ -157,24 +161,27 @@ namespace Hydraulic_Empire
             if (responseDoc != null)
             {
                 List<XElement> scoreDoc = responseDoc.Descendants("Entry").Select(t => t).ToList<XElement>();
-                if (scoreDoc.Count() < 50)//reset load more button if found end of scores
+                lock (scores)
                 {
-                    scrollBox.scrollBar.noMoreToLoad = true;
+                    if (scoreDoc.Count() < 50)//reset load more button if found end of scores
+                    {
+                        scrollBox.scrollBar.noMoreToLoad = true;
+                    }
+                    for (int i=0;i < scoreDoc.Count();i++)
+                    {
+
+                        scores.Add(new Score(Convert.ToInt32(scoreDoc[i].Element("score").Value, Globals.culture), i, Convert.ToInt32(scoreDoc[i].Element("id").Value, Globals.culture), scoreDoc[i].Element("name").Value));
+                        scrollBox.Entries.Add(new List<string>());
+                        scrollBox.Entries[i].Add((i+1)+".");
+                        scrollBox.Entries[i].Add(scores[scores.Count - 1].name);
+                        scrollBox.Entries[i].Add(Convert.ToString(scores[scores.Count - 1].score));
+
+
+
+                    }
+                    scrollBox.ResizeList(true);
+                    LoadRange += 1;//increase load range as it doesn't know what size the list is becasue the sql query limits only to the top 50
                 }
-                for (int i=0;i < scoreDoc.Count();i++)
-                {
-
-                    scores.Add(new Score(Convert.ToInt32(scoreDoc[i].Element("score").Value, Globals.culture), i, Convert.ToInt32(scoreDoc[i].Element("id").Value, Globals.culture), scoreDoc[i].Element("name").Value));
-                    scrollBox.Entries.Add(new List<string>());
-                    scrollBox.Entries[i].Add((i+1)+".");
-                    scrollBox.Entries[i].Add(scores[scores.Count - 1].name);
-                    scrollBox.Entries[i].Add(Convert.ToString(scores[scores.Count - 1].score));
-
-
-
-                }
-                scrollBox.ResizeList(true);
-                LoadRange += 1;//increase load range as it doesn't know what size the list is becasue the sql query limits only to the top 50
                 
                 
 
@@ -213,6 +220,7 @@ namespace Hydraulic_Empire
             }
             catch (Exception ex)
             {
+                finishedReloading = true;
             }
         }
         public void SendLoadMoreRequest(IAsyncResult ascb)
@@ -233,67 +241,76 @@ namespace Hydraulic_Empire
         }
         public void LoadMoreResponse(IAsyncResult ascb)
         {
-            XDocument responseDoc = Globals.mcIo.ReadAsyncXML(ascb);
+            try
+            {
+                XDocument responseDoc = Globals.mcIo.ReadAsyncXML(ascb);
 
-            string errorString = "";
-            bool errorFlag = false;
+                string errorString = "";
+                bool errorFlag = false;
 
             
 
-            if (responseDoc != null)
-            {
-                List<XElement> scoreDoc = responseDoc.Descendants("Entry").Select(t => t).ToList<XElement>();
-                if (scoreDoc.Count() < 50)//reset load more button if found end of scores
+                if (responseDoc != null)
                 {
-                    scrollBox.scrollBar.noMoreToLoad = true;
-                }
-                for (int i = 0; i < scoreDoc.Count(); i++)
-                {
+                    List<XElement> scoreDoc = responseDoc.Descendants("Entry").Select(t => t).ToList<XElement>();
+                    lock (scores)
+                    {
+                        if (scoreDoc.Count() < 50)//reset load more button if found end of scores
+                        {
+                            scrollBox.scrollBar.noMoreToLoad = true;
+                        }
+                        for (int i = 0; i < scoreDoc.Count(); i++)
+                        {
 
-                    scores.Add(new Score((Convert.ToInt32(scoreDoc[i].Element("score").Value, Globals.culture)), i, Convert.ToInt32(scoreDoc[i].Element("id").Value, Globals.culture), scoreDoc[i].Element("name").Value));
-                    scrollBox.Entries.Add(new List<string>());
-                    scrollBox.Entries[LoadRange * 50 + i].Add((LoadRange * 50 + i + 1) + ".");
-                    scrollBox.Entries[LoadRange * 50 + i].Add(scores[scores.Count - 1].name);
-                    scrollBox.Entries[LoadRange * 50 + i].Add(Convert.ToString(scores[scores.Count - 1].score));
-
-
-
-                }
-                //redefine bkg height
-                newEntries = scrollBox.Entries.Count;
-                scrollBox.ResizeList(false, oldEntries, newEntries);
-
-                LoadRange += 1;//increase load range as it doesn't know what size the list is becasue the sql query limits only to the top 50
+                            scores.Add(new Score((Convert.ToInt32(scoreDoc[i].Element("score").Value, Globals.culture)), i, Convert.ToInt32(scoreDoc[i].Element("id").Value, Globals.culture), scoreDoc[i].Element("name").Value));
+                            scrollBox.Entries.Add(new List<string>());
+                            scrollBox.Entries[LoadRange * 50 + i].Add((LoadRange * 50 + i + 1) + ".");
+                            scrollBox.Entries[LoadRange * 50 + i].Add(scores[scores.Count - 1].name);
+                            scrollBox.Entries[LoadRange * 50 + i].Add(Convert.ToString(scores[scores.Count - 1].score));
 
 
 
-                if (scoreDoc.Count == 0)//no high scores, only new ones possibled
-                {
-                    errorFlag = true;
-                    errorString = "No Scores available for this game.";
-                }
+                        }
+                        //redefine bkg height
+                        newEntries = scrollBox.Entries.Count;
+                        scrollBox.ResizeList(false, oldEntries, newEntries);
+
+                        LoadRange += 1;//increase load range as it doesn't know what size the list is becasue the sql query limits only to the top 50
+                    }
+
+
+
+                    if (scoreDoc.Count == 0)//no high scores, only new ones possibled
+                    {
+                        errorFlag = true;
+                        errorString = "No Scores available for this game.";
+                    }
 
 
 
 
-                List<XElement> userScore;
-                userScore = responseDoc.Descendants("YourScore").Select(t => t).ToList<XElement>();
-                try
-                {
-                    if (userScore.Count > 0)
+                    List<XElement> userScore;
+                    userScore = responseDoc.Descendants("YourScore").Select(t => t).ToList<XElement>();
+                    try
+                    {
+                        if (userScore.Count > 0)
+                        {
+                        }
+                    }
+                    catch (Exception ex)
                     {
                     }
                 }
-                catch (Exception ex)
+                else//connection error
                 {
+                    errorFlag = true;
+                    errorString = "Could not retrieve scores.";
                 }
             }
-            else//connection error
+            finally
             {
-                errorFlag = true;
-                errorString = "Could not retrieve scores.";
+                finishedReloading = true;//to break the while loop
             }
-            finishedReloading = true;//to break the while loop
         }
 
         #endregion
@@ -307,7 +324,8 @@ namespace Hydraulic_Empire
             Globals.spriteBatch.DrawString(mainFont, title2, new Vector2(50 * GameGlobals.scaleX, 350 * GameGlobals.scaleY) + offset, new Color(255, 172, 90), 0, Vector2.Zero, .7f * GameGlobals.scale, SpriteEffects.None, 0);
             Globals.spriteBatch.DrawString(mainFont, title3, new Vector2(400 * GameGlobals.scaleX, 350 * GameGlobals.scaleY) + offset, new Color(255, 172, 90), 0, Vector2.Zero, .7f * GameGlobals.scale, SpriteEffects.None, 0);
       
-            scrollBox.Draw(offset);
+            lock (scores)
+                scrollBox.Draw(offset);
         }
     }
 }
