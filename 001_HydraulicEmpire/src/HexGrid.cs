@@ -146,7 +146,7 @@ namespace Hydraulic_Empire
             {
                 airPath.Add(new Vector3((float)Convert.ToDecimal(asNodes[0].Element("x").Value, Globals.culture), (float)Convert.ToDecimal(asNodes[0].Element("y").Value, Globals.culture), (float)Convert.ToDecimal(asNodes[0].Element("z").Value, Globals.culture)));
 
-                List<XElement> aNodes = INFO.Descendants("AirNode").OrderBy(t => t.Attribute("id").Value).ToList();
+                List<XElement> aNodes = INFO.Descendants("AirNode").OrderBy(t => Convert.ToInt32(t.Attribute("id").Value, Globals.culture)).ToList();
                 for (int i = 0; i < aNodes.Count; i++)
                 {
                     airPath.Add(new Vector3((float)Convert.ToDecimal(aNodes[i].Element("x").Value, Globals.culture), (float)Convert.ToDecimal(aNodes[i].Element("y").Value, Globals.culture), (float)Convert.ToDecimal(aNodes[i].Element("z").Value, Globals.culture)));

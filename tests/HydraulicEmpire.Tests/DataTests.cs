@@ -179,6 +179,12 @@ namespace HydraulicEmpire.Tests
                     Assert.True(grid.AddObjectToGrid(new Rock(Vector3.Zero), around[i]));
                 Assert.False(grid.AddObjectToGrid(new Rock(Vector3.Zero), around[around.Count - 1]));
                 Assert.True(grid.IsLocationEmpty(around[around.Count - 1]));
+
+                // Flyers take the air nodes by their number, 10 after 9.
+                XElement air = XDocument.Load("XML/Levels/4.xml").Descendants("Level").Single();
+                air.Descendants("AirNode").Remove();
+                air.Add(Enumerable.Range(1, 10).Select(i => new XElement("AirNode", new XAttribute("id", i), new XElement("x", i * 10), new XElement("y", 0), new XElement("z", 10))));
+                Assert.Equal(Enumerable.Range(1, 10).Select(i => i * 10f), new HexGrid(air, Vector3.Zero, 6).airPath.Skip(1).Select(p => p.X));
             });
         }
 
