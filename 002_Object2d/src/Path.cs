@@ -1,9 +1,8 @@
 /*
  * Draws a path through a list of points as filled rectangles, one for each consecutive pair,
  * stretched from one point to the next and widened by pathThickness. RemoveTopNode drops the first
- * point, so repeated calls shorten the path from its start. The grid constructor sets only the
- * texture and color, which leaves the list empty and the thickness zero until points come in
- * through NodeList.
+ * point, so repeated calls shorten the path from its start. The grid constructor takes its points
+ * and thickness the same way and does not use the grid.
  */
 using System.IO;
 using System.Collections.Generic;
@@ -33,6 +32,8 @@ namespace Object2d
         public Path(Texture2D model, List<Vector2> posList, int thick, Color c, Grid grid)
         {
             myModel = model;
+            nodeList = posList;
+            pathThickness = thick;
             color = c; 
         }
 
