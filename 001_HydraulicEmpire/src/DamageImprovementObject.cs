@@ -13,7 +13,7 @@ namespace Hydraulic_Empire
         #region constructor
         public DamageImprovementObject(string ID, string PARENT, int LEVEL, Vector2 GRIDLOC) : base(Globals.content.Load<Model>(@"assets\LevelAssets\City\TowerDamage"), new Vector3(0f, 0f, 8f), Vector3.Zero, Vector3.Zero, new Vector3(1f), null, null, ID, PARENT, LEVEL, GRIDLOC)
         {
-            improvement = new DamageImprovement(gridLoc, ID, PARENT, "1", "1");
+            improvement = new DamageImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "1");
             string type = "";
             string name = "Trim01";
             string dir = "Trim01\\";

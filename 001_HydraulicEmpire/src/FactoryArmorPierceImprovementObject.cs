@@ -20,7 +20,7 @@ namespace Hydraulic_Empire
             : base(Globals.content.Load<Model>("assets\\LevelAssets\\Factory\\FactoryMachine"), new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1), null, null, ID, PARENT, LEVEL, GRIDLOC)
         {
             // The improvement uses the grid location already stored by the base constructor.
-            improvement = new FactoryArmorPierceImprovement(gridLoc, ID, PARENT, "1", "3");
+            improvement = new FactoryArmorPierceImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "3");
             towerId = "2";
             normalTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\Factory\\FactoryMachine_normal");
             specularTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\Factory\\FactoryMachine_specular");

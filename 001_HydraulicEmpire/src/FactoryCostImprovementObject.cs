@@ -11,7 +11,7 @@ namespace Hydraulic_Empire
          public FactoryCostImprovementObject(string ID, string PARENT, int LEVEL, Vector2 GRIDLOC)
             : base(Globals.content.Load<Model>("assets\\LevelAssets\\Factory\\FactoryMachine"), new Vector3(0), new Vector3(0), new Vector3(0), new Vector3(1), null, null,ID, PARENT, LEVEL,GRIDLOC)
         {         
-            improvement = new FactoryCostImprovement(gridLoc, ID, PARENT, "1", "3");
+            improvement = new FactoryCostImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "3");
             towerId = "2";
 
             normalTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\Factory\\FactoryMachine_normal");

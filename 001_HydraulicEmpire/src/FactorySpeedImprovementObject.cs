@@ -20,7 +20,7 @@ namespace Hydraulic_Empire
         {
             // The level and type passed here are the fixed strings "1" and "3", not the LEVEL
             // argument.
-            improvement = new FactorySpeedImprovement(gridLoc, ID, PARENT, "1","3");
+            improvement = new FactorySpeedImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture),"3");
             towerId = "2";
             normalTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\Factory\\FactoryMachine_normal");
             specularTexture = Globals.content.Load<Texture2D>("sourceimages\\LevelAssets\\Factory\\FactoryMachine_specular");

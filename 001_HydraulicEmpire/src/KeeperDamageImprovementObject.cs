@@ -23,7 +23,7 @@ namespace Hydraulic_Empire
             new Vector3(1.0f), null, null, ID, PARENT, LEVEL, GRIDLOC)
         {
             //set up improvement
-            improvement = new KeeperDamageImprovement(gridLoc, ID, PARENT, "1", "1");
+            improvement = new KeeperDamageImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "1");
 
             //load textures
             string tempPath = "";

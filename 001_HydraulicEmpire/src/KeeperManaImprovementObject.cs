@@ -13,7 +13,7 @@ namespace Hydraulic_Empire
         public KeeperManaImprovementObject(string ID, string PARENT, int LEVEL, Vector2 GRIDLOC)
             : base(Globals.content.Load<Model>("assets\\LevelAssets\\City\\BuilderManaRegen"), new Vector3(0, 0, 8), new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1), null, null, ID, PARENT, LEVEL, GRIDLOC)
         {
-            improvement = new KeeperManaImprovement(gridLoc, ID, PARENT, "1", "1");
+            improvement = new KeeperManaImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "1");
 
             String texRes = "";
             String texType = "Trim01";

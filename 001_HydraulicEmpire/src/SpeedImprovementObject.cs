@@ -17,7 +17,7 @@ namespace Hydraulic_Empire
         {
             // The wrapped improvement is always created with level "1" and type "1"; LEVEL goes
             // only to the base.
-            improvement = new SpeedImprovement(gridLoc, ID, PARENT, "1", "1");
+            improvement = new SpeedImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "1");
 
             string _quality = "";
             string _ground = "Trim01";

@@ -18,7 +18,7 @@ namespace Hydraulic_Empire
             null,
             null, ID, PARENT, LEVEL, GRIDLOC)
         {
-            improvement = new StartingScrapImprovement(this.gridLoc, ID, PARENT, "1", "1");
+            improvement = new StartingScrapImprovement(this.gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "1");
 
             string set = "";
             string textureName = "Trim01";

@@ -17,7 +17,7 @@ namespace Hydraulic_Empire
         {
             // The improvement is created at this object's grid location, with the given ID and
             // parent.
-            improvement = new TowerRangeImprovement(gridLoc, ID, PARENT, "1", "1");
+            improvement = new TowerRangeImprovement(gridLoc, ID, PARENT, LEVEL.ToString(Globals.culture), "1");
             string quality = "";
             string idd = "Trim01";
             string folder = "Trim01\\";
